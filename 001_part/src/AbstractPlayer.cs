@@ -282,7 +282,7 @@ public abstract class AbstractPlayer
         int ownedCount = 0;
         int count = 0;
 		
-        List<LandScript> lands = LandsController.getLandsByGroup(groupId);
+        LandScript[] lands = LandsController.getLandsByGroup(groupId);
         foreach (LandScript land in lands)
         {
             count++;
@@ -298,7 +298,7 @@ public abstract class AbstractPlayer
     {
         int ownedCount = 0;
 		
-        List<LandScript> lands = LandsController.getLandsByGroup(groupId);
+        LandScript[] lands = LandsController.getLandsByGroup(groupId);
         foreach (LandScript land in lands)
         {
             if (land.ownerId == this.id)

@@ -21,7 +21,7 @@ public class BuyMenuScript : MonoBehaviour {
 		// an empty title.
 		popupImageMeshRenderer.material = LandsController.getCurrentLand().popupImage;
 		LandScript landScript = LandsController.getCurrentLand();
-		if(landScript.type == LandScript.LandType.Normal) {
+		if(landScript.type == LandScript.LandType.Land) {
 			title.text = landScript.title;
 		} else {
 			title.text = string.Empty;
@@ -33,7 +33,7 @@ public class BuyMenuScript : MonoBehaviour {
 		transportPriceDetails.gameObject.SetActive(false);
 
 		// show details
-		if(landScript.type == LandScript.LandType.Normal) {
+		if(landScript.type == LandScript.LandType.Land) {
 			landPriceDetails.gameObject.SetActive(true);
 			landPriceDetails.setup(landScript);
 		} else if(landScript.type == LandScript.LandType.Company) {

@@ -32,7 +32,7 @@ public class LandInfoMenu : MonoBehaviour {
 			ownerName.color = PawnController.instance.colors[currentLand.ownerId];
 			ownerLabel.text = TranslatorUtil.translate("Owner") + ":";
 			ownerLabel.color = PawnController.instance.colors[currentLand.ownerId];
-		} else if(currentLand.type == LandScript.LandType.Normal || currentLand.type == LandScript.LandType.Company || currentLand.type == LandScript.LandType.Transport){
+		} else if(currentLand.type == LandScript.LandType.Land || currentLand.type == LandScript.LandType.Company || currentLand.type == LandScript.LandType.Transport){
 			ownerName.text = "-";
 			ownerName.color = Color.white;
 			ownerLabel.text = TranslatorUtil.translate("Owner") + ":";
@@ -44,7 +44,7 @@ public class LandInfoMenu : MonoBehaviour {
 			ownerLabel.color = Color.white;
 		}
 
-		if(currentLand.type == LandScript.LandType.Normal) {
+		if(currentLand.type == LandScript.LandType.Land) {
 			title.text = currentLand.title;
 		} else if(currentLand.type == LandScript.LandType.Company || currentLand.type == LandScript.LandType.Transport) {
 			title.text = string.Empty;
@@ -111,7 +111,7 @@ public class LandInfoMenu : MonoBehaviour {
 		transportPriceDetails.gameObject.SetActive(false);
 		
 		// show details
-		if(currentLand.type == LandScript.LandType.Normal) {
+		if(currentLand.type == LandScript.LandType.Land) {
 			landPriceDetails.gameObject.SetActive(true);
 			landPriceDetails.setup(currentLand);
 		} else if(currentLand.type == LandScript.LandType.Company) {

@@ -568,7 +568,7 @@ public class OnlineController : Photon.PunBehaviour
         {
             //ai player takes the offer
             TradeOffer.Answer answer = PawnController.instance.pawns[sentToPlayerId].getModel().reviewOffer(offer);
-            if (answer == TradeOffer.Answer.ACCEPTED)
+            if (answer == TradeOffer.Answer.YES)
             {
                 TradeOffer.doRPC("tradeOfferApplied", PhotonTargets.Others,
                     0, offer.getAId(), offer.getBId(),

@@ -248,7 +248,7 @@ public class TradeMenuScript : MonoBehaviour {
 					// ACCEPT applies at once, WAITING sends the offer to a remote human, and any
 					// other answer shows the rejection popup.
 					TradeOffer.Answer answer = PawnController.instance.pawns [opponentId].getModel ().reviewOffer (offer);
-					if (answer == TradeOffer.Answer.ACCEPT) {
+					if (answer == TradeOffer.Answer.YES) {
 						if (GameManager.instance.isOnline) {
 							TradeOffer.doRPC (
 								"tradeOfferApplied",

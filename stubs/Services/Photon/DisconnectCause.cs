@@ -1,0 +1,5 @@
+// Stand-in for Photon PUN's DisconnectCause: why a connection failed or dropped.
+public enum DisconnectCause {
+	ExceptionOnConnect,
+	DisconnectByServer
+}

@@ -1,0 +1,5 @@
+// Stand-in for Photon PUN's PhotonTargets: who runs an RPC.
+public enum PhotonTargets {
+	All,
+	Others
+}
