@@ -150,8 +150,8 @@ public static class GameScene
 			lands.landObjects[id] = land;
 		}
 
-		// The mortgage block's copies are named after their square and lie on it, so they count
-		// as the square for a tap.
+		// The mortgage block's copies are named after their square; the tag lets a tap on one
+		// open that square.
 		GameObject block = hidden(board, "MortgageBlock");
 		block.tag = "LandBoardItem";
 		block.AddComponent<MeshRenderer>().material = material("MortgageBlock", Color.grey);
@@ -185,7 +185,7 @@ public static class GameScene
 		GameObject holder = child(ui, "UIDices");
 		UIDicesScript uiDices = holder.AddComponent<UIDicesScript>();
 		uiDices.dices = new Transform[] { hidden(holder, "UIDice1").transform, hidden(holder, "UIDice2").transform };
-		// Index is the face value; each turns that face towards the camera.
+		// Indexed by the face value (1-6); index 0 is unused.
 		uiDices.rotations = new Vector3[] { Vector3.zero, new Vector3(0, 0, 0), new Vector3(-90, 0, 0), new Vector3(0, 90, 0), new Vector3(0, -90, 0), new Vector3(90, 0, 0), new Vector3(180, 0, 0) };
 		return uiDices;
 	}
@@ -266,7 +266,7 @@ public static class GameScene
 		menu.popups.startMenu = buildStartMenu(ui);
 		menu.popups.queueMenu = buildQueueMenu(ui);
 
-		GameObject pause = popup(ui, "PauseMenu");
+		GameObject pause = hidden(ui, "PauseMenu");
 		pause.AddComponent<PauseMenuScript>();
 		label(pause, "Title", "PAUSED");
 		menu.pauseButtons = child(pause, "PauseButtons");
@@ -277,7 +277,7 @@ public static class GameScene
 		button(menu.pauseButtons, "QuitButton", "QUIT");
 		menu.popups.pauseMenu = pause;
 
-		GameObject load = popup(ui, "LoadSavedGameMenu");
+		GameObject load = hidden(ui, "LoadSavedGameMenu");
 		load.AddComponent<LoadSavedGameMenuScript>();
 		label(load, "Title", "CONTINUE THE SAVED GAME?");
 		button(load, "LoadSavedGameMenu_ContinueButton", "CONTINUE");
@@ -286,7 +286,7 @@ public static class GameScene
 
 		menu.popups.lobbyMenu = buildLobbyMenu(ui);
 
-		GameObject buy = popup(ui, "BuyMenu");
+		GameObject buy = hidden(ui, "BuyMenu");
 		BuyMenuScript buyMenu = buy.AddComponent<BuyMenuScript>();
 		buyMenu.popupImageMeshRenderer = image(buy, "Image");
 		buyMenu.title = label(buy, "Title", string.Empty);
@@ -302,7 +302,7 @@ public static class GameScene
 		menu.popups.auctionMenu = buildAuctionMenu(ui);
 		menu.popups.tradeMenu = buildTradeMenu(ui);
 
-		GameObject tradeInfo = popup(ui, "TradeInfoMenu");
+		GameObject tradeInfo = hidden(ui, "TradeInfoMenu");
 		TradeInfoMenu tradeInfoMenu = tradeInfo.AddComponent<TradeInfoMenu>();
 		label(tradeInfo, "Title", "TRADE");
 		tradeInfoMenu.leftPanel = child(tradeInfo, "LeftPanel").transform;
@@ -314,7 +314,7 @@ public static class GameScene
 		autoClick(button(tradeInfo, "TradeInfoMenu_OKButton", "OK"));
 		menu.popups.tradeInfoMenu = tradeInfo;
 
-		GameObject landInfo = popup(ui, "LandInfoMenu");
+		GameObject landInfo = hidden(ui, "LandInfoMenu");
 		LandInfoMenu landInfoMenu = landInfo.AddComponent<LandInfoMenu>();
 		landInfoMenu.popupImageMeshRenderer = image(landInfo, "Image");
 		landInfoMenu.title = label(landInfo, "Title", string.Empty);
@@ -331,7 +331,7 @@ public static class GameScene
 		autoClick(button(landInfo, "LandInfoMenu_CloseButton", "CLOSE"));
 		menu.popups.landInfoMenu = landInfo;
 
-		GameObject mortgage = popup(ui, "MortgageMenu");
+		GameObject mortgage = hidden(ui, "MortgageMenu");
 		MortgageMenuScript mortgageMenu = mortgage.AddComponent<MortgageMenuScript>();
 		mortgageMenu.popupImageMeshRenderer = image(mortgage, "Image");
 		mortgageMenu.title = label(mortgage, "Title", string.Empty);
@@ -341,7 +341,7 @@ public static class GameScene
 		autoClick(button(mortgage, "MortgageMenu_CloseButton", "CLOSE"));
 		menu.popups.mortgageMenu = mortgage;
 
-		GameObject build = popup(ui, "BuildMenu");
+		GameObject build = hidden(ui, "BuildMenu");
 		BuildMenuScript buildMenu = build.AddComponent<BuildMenuScript>();
 		buildMenu.popupImageMeshRenderer = image(build, "Image");
 		buildMenu.title = label(build, "Title", string.Empty);
@@ -364,7 +364,7 @@ public static class GameScene
 		autoClick(button(build, "BuildMenu_CancelButton", "CANCEL"));
 		menu.popups.buildMenu = build;
 
-		GameObject info = popup(ui, "InfoMenu");
+		GameObject info = hidden(ui, "InfoMenu");
 		InfoMenuScript infoMenu = info.AddComponent<InfoMenuScript>();
 		infoMenu.popupImage = image(info, "Image");
 		infoMenu.playerName = label(info, "PlayerName", string.Empty);
@@ -374,7 +374,7 @@ public static class GameScene
 		autoClick(button(info, "ChanceMenu_OKButton", "OK"));
 		menu.popups.infoMenu = info;
 
-		GameObject jail = popup(ui, "JailMenu");
+		GameObject jail = hidden(ui, "JailMenu");
 		JailMenu jailMenu = jail.AddComponent<JailMenu>();
 		label(jail, "Title", "YOU ARE IN JAIL");
 		jailMenu.payButton = button(jail, "JailMenu_PayButton", "PAY 0.50M");
@@ -382,7 +382,7 @@ public static class GameScene
 		autoClick(button(jail, "JailMenu_RollButton", "ROLL FOR A DOUBLE"));
 		menu.popups.jailMenu = jail;
 
-		GameObject bankrupt = popup(ui, "BankruptMenu");
+		GameObject bankrupt = hidden(ui, "BankruptMenu");
 		BankruptMenuScript bankruptMenu = bankrupt.AddComponent<BankruptMenuScript>();
 		bankruptMenu.pawn = image(bankrupt, "Pawn");
 		bankruptMenu.playerName = label(bankrupt, "PlayerName", string.Empty);
@@ -392,20 +392,20 @@ public static class GameScene
 
 		menu.popups.winLooseMenu = buildWinLooseMenu(ui);
 
-		GameObject prompt = popup(ui, "PlayerBankruptPromtMenu");
+		GameObject prompt = hidden(ui, "PlayerBankruptPromtMenu");
 		prompt.AddComponent<PlayerBankruptPromtMenu>();
 		label(prompt, "Title", "DECLARE BANKRUPTCY?");
 		button(prompt, "PlayerBankruptPromtMenu_YesButton", "YES");
 		button(prompt, "PlayerBankruptPromtMenu_CancelButton", "CANCEL");
 		menu.popups.playerBankruptPromtMenu = prompt;
 
-		GameObject rules = popup(ui, "RulesMenu");
+		GameObject rules = hidden(ui, "RulesMenu");
 		label(rules, "Title", "RULES");
 		label(rules, "Text", "Roll the dice, buy squares, collect rent. Own a whole colour group to build houses and a hotel. The last player who is not bankrupt wins.");
 		button(rules, "RulesMenuBackButton", "BACK");
 		menu.popups.rulesMenu = rules;
 
-		GameObject loading = popup(ui, "LoadingPage");
+		GameObject loading = hidden(ui, "LoadingPage");
 		label(loading, "Text", "LOADING...");
 		menu.popups.loadingPage = loading;
 
@@ -414,7 +414,7 @@ public static class GameScene
 
 	static GameObject buildStartMenu(GameObject ui)
 	{
-		GameObject start = popup(ui, "StartMenu");
+		GameObject start = hidden(ui, "StartMenu");
 		StartMenuScript startMenu = start.AddComponent<StartMenuScript>();
 		label(start, "Title", "NEW GAME");
 		label(start, "PlayersLabel", "PLAYERS");
@@ -464,7 +464,7 @@ public static class GameScene
 
 	static GameObject buildQueueMenu(GameObject ui)
 	{
-		GameObject queue = popup(ui, "QueueMenu");
+		GameObject queue = hidden(ui, "QueueMenu");
 		QueueMenuScript queueMenu = queue.AddComponent<QueueMenuScript>();
 		label(queue, "Title", "TURN ORDER");
 		queueMenu.numbers = new TextMesh[4];
@@ -482,7 +482,7 @@ public static class GameScene
 
 	static GameObject buildLobbyMenu(GameObject ui)
 	{
-		GameObject lobby = popup(ui, "LobbyMenu");
+		GameObject lobby = hidden(ui, "LobbyMenu");
 		LobbyMenuScript lobbyMenu = lobby.AddComponent<LobbyMenuScript>();
 		lobbyMenu.playerName = label(lobby, "PlayerName", string.Empty);
 		lobbyMenu.infoText = label(lobby, "Info", string.Empty);
@@ -508,7 +508,7 @@ public static class GameScene
 
 	static GameObject buildAuctionMenu(GameObject ui)
 	{
-		GameObject auction = popup(ui, "AuctionMenu");
+		GameObject auction = hidden(ui, "AuctionMenu");
 		AuctionMenuScript auctionMenu = auction.AddComponent<AuctionMenuScript>();
 		label(auction, "Title", "AUCTION");
 
@@ -552,7 +552,7 @@ public static class GameScene
 
 	static GameObject buildTradeMenu(GameObject ui)
 	{
-		GameObject trade = popup(ui, "TradeMenu");
+		GameObject trade = hidden(ui, "TradeMenu");
 		TradeMenuScript tradeMenu = trade.AddComponent<TradeMenuScript>();
 		tradeMenu.title = label(trade, "Title", string.Empty);
 		label(trade, "GiveLabel", "YOU GIVE");
@@ -599,7 +599,7 @@ public static class GameScene
 
 	static GameObject buildWinLooseMenu(GameObject ui)
 	{
-		GameObject end = popup(ui, "WinLooseMenu");
+		GameObject end = hidden(ui, "WinLooseMenu");
 		WinLooseMenuScript endMenu = end.AddComponent<WinLooseMenuScript>();
 		endMenu.title = label(end, "Title", string.Empty);
 		endMenu.points = label(end, "Points", string.Empty);
@@ -621,7 +621,7 @@ public static class GameScene
 
 	static GameObject buildMessagesMenu(GameObject ui)
 	{
-		GameObject messages = popup(ui, "MessagesMenu");
+		GameObject messages = hidden(ui, "MessagesMenu");
 		MessagesMenuScript messagesMenu = messages.AddComponent<MessagesMenuScript>();
 		messagesMenu.pawn = image(messages, "Pawn");
 		messagesMenu.playerName = label(messages, "PlayerName", string.Empty);
@@ -740,11 +740,6 @@ public static class GameScene
 		GameObject item = child(parent, name);
 		item.SetActive(false);
 		return item;
-	}
-
-	static GameObject popup(GameObject parent, string name)
-	{
-		return hidden(parent, name);
 	}
 
 	static TextMesh label(GameObject parent, string name, string text)

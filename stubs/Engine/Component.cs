@@ -19,16 +19,8 @@ namespace UnityEngine {
 			set { m_gameObject.tag = value; }
 		}
 
-		public bool CompareTag(string tag) {
-			return m_gameObject.tag == tag;
-		}
-
 		public T GetComponent<T>() {
 			return m_gameObject.GetComponent<T>();
-		}
-
-		public Component GetComponent(Type type) {
-			return m_gameObject.GetComponent(type);
 		}
 
 		public T[] GetComponents<T>() {
@@ -183,8 +175,6 @@ namespace UnityEngine {
 				Runtime.refreshComponent(this);
 			}
 		}
-
-		public bool isActiveAndEnabled { get { return live; } }
 	}
 
 	public class MonoBehaviour : Behaviour {
@@ -204,16 +194,12 @@ namespace UnityEngine {
 			Runtime.cancelInvoke(this, methodName);
 		}
 
-		public bool IsInvoking() {
-			return Runtime.isInvoking(this, null);
-		}
-
 		public bool IsInvoking(string methodName) {
 			return Runtime.isInvoking(this, methodName);
 		}
 
 		public Coroutine StartCoroutine(IEnumerator routine) {
-			return Runtime.startCoroutine(this, routine, null);
+			return Runtime.startCoroutine(this, routine);
 		}
 
 		public Coroutine StartCoroutine(string methodName) {
@@ -226,23 +212,7 @@ namespace UnityEngine {
 				Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");
 				return null;
 			}
-			return Runtime.startCoroutine(this, routine, methodName);
-		}
-
-		public void StopCoroutine(IEnumerator routine) {
-			Runtime.stopCoroutines(this, c => c.root == routine);
-		}
-
-		public void StopCoroutine(Coroutine routine) {
-			Runtime.stopCoroutines(this, c => c == routine);
-		}
-
-		public void StopCoroutine(string methodName) {
-			Runtime.stopCoroutines(this, c => c.methodName == methodName);
-		}
-
-		public void StopAllCoroutines() {
-			Runtime.stopCoroutines(this, c => true);
+			return Runtime.startCoroutine(this, routine);
 		}
 	}
 }

@@ -358,7 +358,7 @@ namespace UnityEngine {
 					object result = call(b, "Start");
 					IEnumerator routine = result as IEnumerator;
 					if (routine != null) {
-						startCoroutine((MonoBehaviour)b, routine, "Start");
+						startCoroutine((MonoBehaviour)b, routine);
 					}
 				}
 			}
@@ -445,7 +445,7 @@ namespace UnityEngine {
 				}
 				IEnumerator routine = invoke(method, target, args) as IEnumerator;
 				if (routine != null) {
-					startCoroutine(target, routine, name);
+					startCoroutine(target, routine);
 				}
 			}
 		}
@@ -741,7 +741,7 @@ namespace UnityEngine {
 			}
 		}
 
-		internal static Coroutine startCoroutine(MonoBehaviour owner, IEnumerator routine, string methodName) {
+		internal static Coroutine startCoroutine(MonoBehaviour owner, IEnumerator routine) {
 			if (routine == null) {
 				return null;
 			}
@@ -749,7 +749,7 @@ namespace UnityEngine {
 				Debug.LogError("Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!");
 				return null;
 			}
-			Coroutine coroutine = new Coroutine(owner, routine, methodName);
+			Coroutine coroutine = new Coroutine(owner, routine);
 			coroutines.Add(coroutine);
 			step(coroutine);
 			return coroutine;
@@ -822,14 +822,6 @@ namespace UnityEngine {
 				}
 				if (Time.frameCount >= c.resumeFrame && Time.now + 1e-6 >= c.resumeTime) {
 					step(c);
-				}
-			}
-		}
-
-		internal static void stopCoroutines(MonoBehaviour owner, Func<Coroutine, bool> match) {
-			foreach (Coroutine c in coroutines.ToArray()) {
-				if (c.owner == owner && !c.finished && match(c)) {
-					finish(c);
 				}
 			}
 		}

@@ -13,16 +13,7 @@ namespace UnityEngine {
 		internal readonly int serial;
 		readonly Transform m_transform;
 
-		public GameObject() : this("New Game Object") {
-		}
-
 		public GameObject(string name) : this(name, true) {
-		}
-
-		public GameObject(string name, params Type[] components) : this(name, true) {
-			foreach (Type type in components) {
-				AddComponent(type);
-			}
 		}
 
 		internal GameObject(string name, bool active) {
@@ -38,10 +29,6 @@ namespace UnityEngine {
 		public GameObject gameObject { get { return this; } }
 
 		public string tag { get; set; } = "Untagged";
-
-		public bool CompareTag(string tag) {
-			return this.tag == tag;
-		}
 
 		public bool activeSelf { get { return selfActive; } }
 
@@ -83,15 +70,6 @@ namespace UnityEngine {
 				}
 			}
 			return default(T);
-		}
-
-		public Component GetComponent(Type type) {
-			foreach (Component c in components) {
-				if (type.IsInstanceOfType(c) && !c.destroyed) {
-					return c;
-				}
-			}
-			return null;
 		}
 
 		public T[] GetComponents<T>() {
@@ -143,24 +121,6 @@ namespace UnityEngine {
 
 		public void SendMessage(string methodName, object value) {
 			Runtime.sendMessage(this, methodName, new object[] { value });
-		}
-
-		public static GameObject Find(string name) {
-			foreach (GameObject go in Runtime.objects) {
-				if (go.name == name && go.activeInHierarchy) {
-					return go;
-				}
-			}
-			return null;
-		}
-
-		public static GameObject FindWithTag(string tag) {
-			foreach (GameObject go in Runtime.objects) {
-				if (go.tag == tag && go.activeInHierarchy) {
-					return go;
-				}
-			}
-			return null;
 		}
 	}
 }

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's Object (UnityEngine): names, null-on-destroy comparison, Instantiate, Destroy, DontDestroyOnLoad and the Find helpers.
+// Stand-in for the Unity engine's Object (UnityEngine): names, null-on-destroy comparison, Instantiate, Destroy, DontDestroyOnLoad and FindObjectsOfType.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -116,11 +116,6 @@ namespace UnityEngine {
 			return (T)Runtime.instantiate(original, null, position, rotation);
 		}
 
-		public static T FindObjectOfType<T>() where T : Object {
-			T[] all = FindObjectsOfType<T>();
-			return all.Length > 0 ? all[0] : null;
-		}
-
 		public static T[] FindObjectsOfType<T>() where T : Object {
 			List<T> result = new List<T>();
 			foreach (GameObject go in Runtime.objects) {
@@ -148,21 +143,7 @@ namespace UnityEngine {
 	public sealed class SerializeField : Attribute {
 	}
 
-	public enum RuntimeInitializeLoadType {
-		AfterSceneLoad,
-		BeforeSceneLoad
-	}
-
 	[AttributeUsage(AttributeTargets.Method)]
 	public sealed class RuntimeInitializeOnLoadMethodAttribute : Attribute {
-		public RuntimeInitializeLoadType loadType { get; set; }
-
-		public RuntimeInitializeOnLoadMethodAttribute() {
-			loadType = RuntimeInitializeLoadType.AfterSceneLoad;
-		}
-
-		public RuntimeInitializeOnLoadMethodAttribute(RuntimeInitializeLoadType loadType) {
-			this.loadType = loadType;
-		}
 	}
 }

@@ -30,10 +30,6 @@ namespace UnityEngine {
 		public static void LoadLevel(int index) {
 			SceneManagement.SceneManager.LoadScene(index);
 		}
-
-		public static void LoadLevel(string name) {
-			SceneManagement.SceneManager.LoadScene(name);
-		}
 	}
 
 	public static class Input {
@@ -57,7 +53,6 @@ namespace UnityEngine {
 			Touch touch = new Touch();
 			touch.position = pointer;
 			touch.phase = TouchPhase.Began;
-			touch.tapCount = 1;
 			return touch;
 		}
 
@@ -82,15 +77,10 @@ namespace UnityEngine {
 			foreach (Collider collider in target.GetComponents<Collider>()) {
 				if (collider.enabled) {
 					hitInfo.collider = collider;
-					hitInfo.point = target.transform.position;
 					return true;
 				}
 			}
 			return false;
-		}
-
-		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance) {
-			return Raycast(ray, out hitInfo);
 		}
 	}
 
@@ -284,19 +274,15 @@ namespace UnityEngine {
 
 	public sealed class Coroutine : YieldInstruction {
 		internal readonly MonoBehaviour owner;
-		internal readonly System.Collections.IEnumerator root;
-		internal readonly string methodName;
 		internal readonly Stack<System.Collections.IEnumerator> stack = new Stack<System.Collections.IEnumerator>();
 		internal double resumeTime;
 		internal int resumeFrame;
 		internal Coroutine waitingOn;
 		internal bool finished;
 
-		internal Coroutine(MonoBehaviour owner, System.Collections.IEnumerator root, string methodName) {
+		internal Coroutine(MonoBehaviour owner, System.Collections.IEnumerator routine) {
 			this.owner = owner;
-			this.root = root;
-			this.methodName = methodName;
-			stack.Push(root);
+			stack.Push(routine);
 		}
 	}
 }

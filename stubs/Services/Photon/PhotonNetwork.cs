@@ -23,7 +23,9 @@ public static class PhotonNetwork {
 	}
 
 	// Filled by the socket threads, handled at the start of each frame.
-	private static readonly ConcurrentQueue<Message> incoming = new ConcurrentQueue<Message>();
+	private static readonly BlockingCollection<Message> incoming = new BlockingCollection<Message>();
+	// How long a frame waits for the relay's answer to a connect or join (real time, ms).
+	private const int replyTimeout = 3000;
 	private static readonly List<string> localCallbacks = new List<string>();
 	private static Connection current;
 	private static bool _connected;
@@ -132,7 +134,7 @@ public static class PhotonNetwork {
 			client.Connect(host, port);
 		} catch(Exception) {
 			client.Close();
-			incoming.Enqueue(new Message { connection = connection, line = "@failed" });
+			incoming.Add(new Message { connection = connection, line = "@failed" });
 			return;
 		}
 		lock(connection) {
@@ -145,16 +147,16 @@ public static class PhotonNetwork {
 			connection.writer.NewLine = "\n";
 			connection.writer.AutoFlush = true;
 		}
-		incoming.Enqueue(new Message { connection = connection, line = "@connected" });
+		incoming.Add(new Message { connection = connection, line = "@connected" });
 		try {
 			StreamReader reader = new StreamReader(client.GetStream(), new UTF8Encoding(false));
 			string line;
 			while((line = reader.ReadLine()) != null) {
-				incoming.Enqueue(new Message { connection = connection, line = line });
+				incoming.Add(new Message { connection = connection, line = line });
 			}
 		} catch(Exception) {
 		}
-		incoming.Enqueue(new Message { connection = connection, line = "@dropped" });
+		incoming.Add(new Message { connection = connection, line = "@dropped" });
 	}
 
 	internal static void send(string line) {
@@ -194,8 +196,9 @@ public static class PhotonNetwork {
 			localCallbacks.RemoveAt(0);
 			sendMonoMessage(callback, new object[0]);
 		}
+		// Frames run faster than real time, so a frame waits for the answer to a pending connect or join.
 		Message message;
-		while(incoming.TryDequeue(out message)) {
+		while(incoming.TryTake(out message, _connecting || joining ? replyTimeout : 0)) {
 			if(message.connection == current) {
 				handle(message.line);
 			}
