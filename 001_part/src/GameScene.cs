@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 
 /// <summary>
-/// Builds the game scene's objects when the engine loads "game". Every top-level object is made
+/// Builds the game scene's objects when the engine loads "game". Each top-level object is made
 /// inactive, wired, and activated at the end, so Awake sees its fields set. Tappable objects get
 /// a BoxCollider.
 /// </summary>
