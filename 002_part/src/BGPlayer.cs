@@ -16,8 +16,8 @@ public class BGPlayer : MonoBehaviour
         while (i < repeat)
         {
             curPos++;
-            // Wraps back to square 1 after passing 41.
-            if (curPos == 42)
+            // Wraps back to square 1 after square 40.
+            if (curPos == 41)
                 curPos = 1;
             int j;
             if (curPos < 11)

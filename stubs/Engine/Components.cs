@@ -156,5 +156,14 @@ namespace UnityEngine {
 		public void UnPause() {
 			paused = false;
 		}
+
+		// As Unity's play-on-awake source: it plays when it turns enabled and active, and stops when it turns off.
+		internal void setLive(bool live) {
+			if (live) {
+				Play();
+			} else {
+				Stop();
+			}
+		}
 	}
 }

@@ -94,7 +94,8 @@ namespace UnityEngine {
 				}
 				foreach (Component c in go.components) {
 					TextMesh mesh = c as TextMesh;
-					if (mesh != null && !string.IsNullOrEmpty(mesh.text)) {
+					MeshRenderer renderer = go.GetComponent<MeshRenderer>();
+					if (mesh != null && !string.IsNullOrEmpty(mesh.text) && mesh.color.a > 0 && (renderer == null || renderer.enabled)) {
 						text.Append(path(go.transform)).Append(": ").Append(mesh.text.Replace("\r\n", " ").Replace('\n', ' ')).Append('\n');
 					}
 					Collider collider = c as Collider;
@@ -290,6 +291,12 @@ namespace UnityEngine {
 		}
 
 		internal static void frame() {
+			// A scene asked for in the last frame loads now, after that frame was shown.
+			if (pendingScene >= 0) {
+				int index = pendingScene;
+				pendingScene = -1;
+				loadScene(index);
+			}
 			EngineHost.raiseFrameStarted();
 			Time.frameCount++;
 			Time.now += EngineHost.frameTime;
@@ -329,11 +336,6 @@ namespace UnityEngine {
 						destroyComponent((Component)obj);
 					}
 				}
-			}
-			if (pendingScene >= 0) {
-				int index = pendingScene;
-				pendingScene = -1;
-				loadScene(index);
 			}
 			Input.clear();
 			compact();
@@ -500,6 +502,10 @@ namespace UnityEngine {
 				return;
 			}
 			b.live = shouldLive;
+			AudioSource audio = b as AudioSource;
+			if (audio != null) {
+				audio.setLive(shouldLive);
+			}
 			if (shouldLive) {
 				call(b, "OnEnable");
 				if (!b.started && !pendingStarts.Contains(b)) {

@@ -1,0 +1,234 @@
+using UnityEngine;
+using Xunit;
+
+// Solo game set-up, turns, buying, auctions and resuming a saved game, played through the game scene.
+public class SoloGameTests
+{
+	static AbstractPlayer human()
+	{
+		return PawnController.getPlayer(PawnController.humanId).getModel();
+	}
+
+	static void toHumanTurn()
+	{
+		Play.newSoloGame();
+		for (int i = 0; i < 240 && !Play.isShown("RollButton"); i++) {
+			Play.wait(0.5f);
+		}
+		Assert.True(Play.isShown("RollButton"), Play.screen());
+	}
+
+	// Taps Roll, then lands the two dice on the given faces instead of the random throw.
+	static void roll(int a, int b)
+	{
+		Play.click("RollButton");
+		PawnController.instance.diceController.Reset();
+		PawnController.instance.RollCompleteMessageFromRealDices(new Vector2(a, b));
+		Play.wait(3f);
+	}
+
+	static string seats()
+	{
+		string text = PawnController.getCurrentPlayerIndex() + "|";
+		for (int i = 0; i < GameManager.instance.numberOfPlayers; i++) {
+			AbstractPlayer player = PawnController.getPlayer(i).getModel();
+			text += player.playerName + "@" + PawnController.getPlayer(i).getCurrentPosition() + ":" + player.getCash() + ";";
+		}
+		foreach (LandScript land in LandsController.getLands()) {
+			text += land.ownerId + (land.isMortgaged ? "m" : "") + land.houseCount + ",";
+		}
+		return text;
+	}
+
+	[Fact]
+	public void startMenuKeepsTheChoicesAndTheQueueLeadsToTheFirstTurn()
+	{
+		string prefs = Sandbox.newPrefsFile();
+		Sandbox.run(() => {
+			Play.start();
+			Play.click("NewGameButton");
+			Play.wait(0.5f);
+			Play.click("StartMenu_NumberOfPlayers");
+			Play.click("StartMenu_InitialCash");
+			Play.click("StartMenu_RentInJail");
+			Play.click("StartMenu_P1_H3");
+			Play.wait(0.1f);
+		}, prefs);
+		Sandbox.run(() => {
+			Play.start();
+			Play.click("NewGameButton");
+			Play.wait(0.5f);
+			Assert.Contains("StartMenu_NumberOfPlayers: 2\n", Play.screen());
+			Assert.Contains("StartMenu_InitialCash: 20000\n", Play.screen());
+			Assert.Contains("StartMenu_RentInJail: OFF\n", Play.screen());
+			Assert.True(Play.isShown("StartMenu_P1"));
+			Assert.False(Play.isShown("StartMenu_P2"));
+			Assert.Equal(1f, EngineHost.findActive("StartMenu_P1_H3").GetComponent<TextMesh>().color.a);
+			Assert.Equal(0.2f, EngineHost.findActive("StartMenu_P1_H2").GetComponent<TextMesh>().color.a, 3);
+			Play.click("StartMenu_StartButton");
+			Play.wait(3.5f);
+			Assert.Contains("TURN ORDER", Play.screen());
+			Assert.Contains("JOHN", Play.screen());
+			Assert.Contains(GameManager.instance.getHumanName(), Play.screen());
+			Play.click("QueueMenu_OKButton");
+			Play.wait(1f);
+			Assert.True(Play.isShown("InfoPanel1"));
+			Assert.False(Play.isShown("InfoPanel2"));
+			Assert.Equal(20000, PawnController.getPlayer(PawnController.humanId).getModel().getCash());
+			Assert.Equal(2, PawnController.getPlayer(1 - PawnController.humanId).getModel().hardness);
+			Assert.False(GameManager.instance.rentInJail);
+		}, prefs);
+	}
+
+	[Fact]
+	public void rollHopsThePawnByTheDiceAndEndTurnPassesOn()
+	{
+		Sandbox.run(() => {
+			toHumanTurn();
+			int start = PawnController.getPlayer(PawnController.humanId).getCurrentPosition();
+			Play.click("RollButton");
+			Play.wait(4f);
+			Assert.Equal((start + Registry.getInt("lastRoll")) % 40, PawnController.getPlayer(PawnController.humanId).getCurrentPosition());
+			Play.click("BuyMenu_DontBuyButton");
+			Play.wait(0.5f);
+			Play.click("EndTurnButton");
+			Play.wait(0.1f);
+			Assert.NotEqual(PawnController.humanId, PawnController.getCurrentPlayerIndex());
+			Assert.False(Play.isShown("EndTurnButton"));
+		});
+	}
+
+	[Fact]
+	public void goPaysMoreForLandingOnItThanForPassingIt()
+	{
+		Sandbox.run(() => {
+			toHumanTurn();
+			int cash = human().getCash();
+			PawnController.getPlayer(PawnController.humanId).setPosition(36);
+			roll(2, 2);
+			Assert.Equal(cash + 3000, human().getCash());
+			Assert.True(Play.isShown("RollButton"));
+			PawnController.getPlayer(PawnController.humanId).setPosition(39);
+			roll(1, 1);
+			Assert.Equal(1, PawnController.getPlayer(PawnController.humanId).getCurrentPosition());
+			Assert.Equal(cash + 5000, human().getCash());
+		});
+	}
+
+	[Fact]
+	public void thirdDoubleSendsThePawnToJailWithoutGoBonus()
+	{
+		Sandbox.run(() => {
+			toHumanTurn();
+			PawnController.getPlayer(PawnController.humanId).setPosition(0);
+			roll(5, 5);
+			Assert.True(Play.isShown("RollButton"));
+			PawnController.getPlayer(PawnController.humanId).setPosition(0);
+			roll(5, 5);
+			int cash = human().getCash();
+			PawnController.getPlayer(PawnController.humanId).setPosition(20);
+			roll(6, 6);
+			Play.wait(6f);
+			Assert.True(human().getIsInJail());
+			Assert.Equal(10, PawnController.getPlayer(PawnController.humanId).getCurrentPosition());
+			Assert.Equal(cash, human().getCash());
+			Assert.True(Play.isShown("EndTurnButton"));
+			Assert.False(Play.isShown("RollButton"));
+		});
+	}
+
+	[Fact]
+	public void buyTakesThePriceAndTheSquare()
+	{
+		Sandbox.run(() => {
+			toHumanTurn();
+			int cash = human().getCash();
+			roll(1, 2);
+			Play.click("BuyMenu_BuyButton");
+			Play.wait(0.5f);
+			Assert.Equal(PawnController.humanId, LandsController.getLand(3).ownerId);
+			Assert.Equal(cash - LandsController.getLand(3).price, human().getCash());
+			Assert.False(Play.isShown("BuyMenu_BuyButton"));
+			Assert.True(Play.isShown("EndTurnButton"));
+		});
+	}
+
+	[Fact]
+	public void buyIsRefusedBelowThePriceAndAllowedAtExactlyThePrice()
+	{
+		Sandbox.run(() => {
+			toHumanTurn();
+			roll(1, 2);
+			int price = LandsController.getLand(3).price;
+			human().addCash(price - 10 - human().getCash());
+			Play.click("BuyMenu_BuyButton");
+			Play.wait(0.5f);
+			Assert.True(Play.isShown("BuyMenu_BuyButton"));
+			Assert.Equal(-1, LandsController.getLand(3).ownerId);
+			Assert.Equal(price - 10, human().getCash());
+			human().addCash(10);
+			Play.click("BuyMenu_BuyButton");
+			Play.wait(0.5f);
+			Assert.Equal(PawnController.humanId, LandsController.getLand(3).ownerId);
+			Assert.Equal(0, human().getCash());
+		});
+	}
+
+	[Fact]
+	public void auctionWinnerPaysItsBidAndOwnsTheSquare()
+	{
+		Sandbox.run(() => {
+			toHumanTurn();
+			roll(1, 2);
+			int[] cash = new int[4];
+			for (int i = 0; i < 4; i++) {
+				cash[i] = PawnController.getPlayer(i).getModel().getCash();
+			}
+			Play.click("BuyMenu_AuctionButton");
+			Play.wait(0.5f);
+			Play.click("AuctionMenu_DeclineButton");
+			for (int i = 0; i < 120 && !Play.isShown("AuctionMenu_FinishButton"); i++) {
+				Play.wait(0.5f);
+			}
+			string screen = Play.screen();
+			Play.click("AuctionMenu_FinishButton");
+			Play.wait(2f);
+			int winner = LandsController.getLand(3).ownerId;
+			Assert.NotEqual(PawnController.humanId, winner);
+			AbstractPlayer model = PawnController.getPlayer(winner).getModel();
+			Assert.Contains("Winner: " + model.playerName, screen);
+			Assert.Contains("CurrentBid: " + StringFormatter.formatMoney(cash[winner] - model.getCash()), screen);
+			Assert.True(cash[winner] > model.getCash());
+			Assert.True(Play.isShown("EndTurnButton"));
+		});
+	}
+
+	[Fact]
+	public void savedGameContinuesInANewRun()
+	{
+		string prefs = Sandbox.newPrefsFile();
+		Sandbox.run(() => {
+			toHumanTurn();
+			roll(1, 2);
+			Play.click("BuyMenu_BuyButton");
+			Play.wait(0.5f);
+			human().buy(LandsController.getLand(1).price, 1);
+			human().changeHouseCount(3, 2);
+			human().buy(LandsController.getLand(5).price, 5);
+			human().mortgage(5);
+			PlayerPrefs.SetString("test_seats", seats());
+		}, prefs);
+		Sandbox.run(() => {
+			Play.start("game");
+			Play.wait(0.5f);
+			Play.click("LoadSavedGameMenu_ContinueButton");
+			Play.wait(1f);
+			Assert.Equal(PlayerPrefs.GetString("test_seats"), seats());
+			Assert.Equal(PawnController.humanId, PawnController.getCurrentPlayerIndex());
+			Assert.Equal(3, PawnController.getPlayer(PawnController.humanId).getCurrentPosition());
+			Assert.True(LandsController.getLand(5).isMortgaged);
+			Assert.Equal(2, LandsController.getLand(3).houseCount);
+			Assert.True(Play.isShown("EndTurnButton"));
+		}, prefs);
+	}
+}
