@@ -116,7 +116,8 @@ public class PropertyTests
 			Play.click("TradeMenu_NegativeReultOKButton");
 
 			Play.click("TradeMenu_ChangeGiveButton");
-			Play.click("MoneyInput_DeleteButton");
+			for (int i = 0; i < 4; i++)
+				Play.click("MoneyInput_DeleteButton");
 			Play.click("MoneyInput_9Button");
 			Play.click("MoneyInput_DotButton");
 			Play.click("MoneyInput_5Button");
