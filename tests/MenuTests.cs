@@ -6,15 +6,6 @@ using Xunit;
 // The main menu, leaving it, the pause menu, the camera switch, the share button and the music.
 public class MenuTests
 {
-	static void soloGameFromMenu()
-	{
-		Play.click("NewGameButton");
-		Play.wait(0.5f);
-		Play.click("StartMenu_StartButton");
-		Play.wait(3.5f);
-		Play.click("QueueMenu_OKButton");
-		Play.wait(1f);
-	}
 
 	[Fact]
 	public void homePageShowsPlayerAndOpensPagesThatReturnHome()
@@ -81,7 +72,7 @@ public class MenuTests
 		Sandbox.run(() => {
 			Play.start();
 			Assert.False(Play.isShown("LoadGameButton"));
-			soloGameFromMenu();
+			Play.soloGameFromMenu();
 			Play.wait(20f);
 			EngineHost.back();
 			Play.click("MenuButton");
@@ -184,7 +175,7 @@ public class MenuTests
 			Play.start();
 			AudioSource menuMusic = EngineHost.findActive("Music").GetComponent<AudioSource>();
 			Assert.True(menuMusic.isPlaying);
-			soloGameFromMenu();
+			Play.soloGameFromMenu();
 			Assert.False(menuMusic.isPlaying);
 			AudioSource gameMusic = EngineHost.findActive("GameMusic").GetComponent<AudioSource>();
 			Assert.False(gameMusic.isPlaying);

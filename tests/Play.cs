@@ -36,11 +36,50 @@ public static class Play
 	public static void newSoloGame()
 	{
 		start();
+		soloGameFromMenu();
+	}
+
+	public static void soloGameFromMenu()
+	{
 		click("NewGameButton");
 		wait(0.5f);
 		click("StartMenu_StartButton");
 		wait(3.5f);
 		click("QueueMenu_OKButton");
 		wait(1f);
+	}
+
+	public static AbstractPlayer player(int id)
+	{
+		return PawnController.getPlayer(id).getModel();
+	}
+
+	public static AbstractPlayer human()
+	{
+		return player(PawnController.humanId);
+	}
+
+	/// <summary>
+	/// A new solo game played on until the human's Roll button shows.
+	/// </summary>
+	public static AbstractPlayer toHumanTurn()
+	{
+		newSoloGame();
+		for (int i = 0; i < 240 && !isShown("RollButton"); i++) {
+			wait(0.5f);
+		}
+		Assert.True(isShown("RollButton"), screen());
+		return human();
+	}
+
+	/// <summary>
+	/// Taps Roll, then lands the two dice on the given faces instead of the random throw.
+	/// </summary>
+	public static void roll(int a, int b)
+	{
+		click("RollButton");
+		PawnController.instance.diceController.Reset();
+		PawnController.instance.RollCompleteMessageFromRealDices(new Vector2(a, b));
+		wait(3f);
 	}
 }

@@ -4,15 +4,6 @@ using Xunit;
 // J11 build, J12 mortgage, J13 trade, J18 messages, played from the game scene, and the rules they rest on.
 public class PropertyTests
 {
-	// A new solo game played on until the human's turn shows the Roll button.
-	static AbstractPlayer humanTurn()
-	{
-		Play.newSoloGame();
-		for (int i = 0; i < 90 && !(PawnController.getCurrentPlayerIndex() == PawnController.humanId && Play.isShown("RollButton")); i++)
-			Play.wait(1f);
-		Assert.True(Play.isShown("RollButton"), Play.screen());
-		return PawnController.getPlayer(PawnController.humanId).getModel();
-	}
 
 	// Active copies of the board's House / Hotel / MortgageBlock template on a square.
 	static int onSquare(int landId, string template)
@@ -32,7 +23,7 @@ public class PropertyTests
 	public void buildPanelBuysHousesOnOwnGroupAndSellsOne()
 	{
 		Sandbox.run(() => {
-			AbstractPlayer human = humanTurn();
+			AbstractPlayer human = Play.toHumanTurn();
 			human.buy(0, 1);
 			human.buy(0, 3);
 			int cash = human.getCash();
@@ -65,7 +56,7 @@ public class PropertyTests
 	public void mortgagePanelMortgagesAndLandCardUnmortgages()
 	{
 		Sandbox.run(() => {
-			AbstractPlayer human = humanTurn();
+			AbstractPlayer human = Play.toHumanTurn();
 			human.buy(0, 1);
 			int cash = human.getCash();
 			Play.click("MortgageButton");
@@ -95,7 +86,7 @@ public class PropertyTests
 	public void tradeMenuIsRefusedThenAcceptedWithMoreCash()
 	{
 		Sandbox.run(() => {
-			AbstractPlayer human = humanTurn();
+			AbstractPlayer human = Play.toHumanTurn();
 			AbstractPlayer john = PawnController.getPlayer(0).getModel();
 			john.buy(0, 1);
 			int cash = human.getCash();

@@ -5,15 +5,7 @@ using Xunit;
 // Rent, Chance / Chest / Tax / Parking cards, jail and the land card, played through the game scene.
 public class RentCardJailTests
 {
-	static AbstractPlayer player(int id)
-	{
-		return PawnController.getPlayer(id).getModel();
-	}
 
-	static AbstractPlayer human()
-	{
-		return player(PawnController.humanId);
-	}
 
 	// A robot's seat: the one after the human's.
 	static int robotId()
@@ -21,37 +13,21 @@ public class RentCardJailTests
 		return (PawnController.humanId + 1) % GameManager.instance.numberOfPlayers;
 	}
 
-	static void toHumanTurn()
-	{
-		Play.newSoloGame();
-		for (int i = 0; i < 240 && !Play.isShown("RollButton"); i++) {
-			Play.wait(0.5f);
-		}
-		Assert.True(Play.isShown("RollButton"), Play.screen());
-	}
 
-	// Taps Roll, then lands the two dice on the given faces instead of the random throw.
-	static void roll(int a, int b)
-	{
-		Play.click("RollButton");
-		PawnController.instance.diceController.Reset();
-		PawnController.instance.RollCompleteMessageFromRealDices(new Vector2(a, b));
-		Play.wait(3f);
-	}
 
 	[Fact]
 	public void landingOnARobotsSquarePaysItTheRent()
 	{
 		Sandbox.run(() => {
-			toHumanTurn();
-			player(robotId()).buy(1000, 6);
-			int humanCash = human().getCash();
-			int robotCash = player(robotId()).getCash();
+			Play.toHumanTurn();
+			Play.player(robotId()).buy(1000, 6);
+			int humanCash = Play.human().getCash();
+			int robotCash = Play.player(robotId()).getCash();
 			PawnController.getPlayer(PawnController.humanId).setPosition(0);
-			roll(2, 4);
+			Play.roll(2, 4);
 			Assert.Equal(6, PawnController.getPlayer(PawnController.humanId).getCurrentPosition());
-			Assert.Equal(humanCash - 60, human().getCash());
-			Assert.Equal(robotCash + 60, player(robotId()).getCash());
+			Assert.Equal(humanCash - 60, Play.human().getCash());
+			Assert.Equal(robotCash + 60, Play.player(robotId()).getCash());
 			Assert.True(Play.isShown("EndTurnButton"), Play.screen());
 		});
 	}
@@ -68,9 +44,9 @@ public class RentCardJailTests
 	// Rent the robot gets when the human lands on landId.
 	static int rentOn(int landId)
 	{
-		int before = player(robotId()).getCash();
-		human().payRent(LandsController.getLand(landId));
-		return player(robotId()).getCash() - before;
+		int before = Play.player(robotId()).getCash();
+		Play.human().payRent(LandsController.getLand(landId));
+		return Play.player(robotId()).getCash() - before;
 	}
 
 	[Fact]
@@ -78,7 +54,7 @@ public class RentCardJailTests
 	{
 		Sandbox.run(() => {
 			Play.newSoloGame();
-			AbstractPlayer robot = player(robotId());
+			AbstractPlayer robot = Play.player(robotId());
 			robot.buy(600, 1);
 			Assert.Equal(40, rentOn(1));
 			robot.buy(600, 3);
@@ -115,14 +91,14 @@ public class RentCardJailTests
 	public void chanceCardIsShownAndAppliedOnOk()
 	{
 		Sandbox.run(() => {
-			toHumanTurn();
+			Play.toHumanTurn();
 			PawnController.getPlayer(PawnController.humanId).setPosition(0);
-			int cash = human().getCash();
-			roll(3, 4);
+			int cash = Play.human().getCash();
+			Play.roll(3, 4);
 			Assert.Contains("InfoMenu/Message: Lucky day! New investors give you 2.00M", Play.screen());
 			Play.click("ChanceMenu_OKButton");
 			Play.wait(1f);
-			Assert.Equal(cash + 2000, human().getCash());
+			Assert.Equal(cash + 2000, Play.human().getCash());
 			Assert.True(Play.isShown("EndTurnButton"), Play.screen());
 		});
 	}
@@ -131,20 +107,20 @@ public class RentCardJailTests
 	public void goToJailSquareJailsThePawnAndPayingFreesItNextTurn()
 	{
 		Sandbox.run(() => {
-			toHumanTurn();
+			Play.toHumanTurn();
 			PawnController.getPlayer(PawnController.humanId).setPosition(26);
-			roll(1, 3);
+			Play.roll(1, 3);
 			Play.wait(4f);
-			Assert.True(human().getIsInJail());
+			Assert.True(Play.human().getIsInJail());
 			Assert.Equal(10, PawnController.getPlayer(PawnController.humanId).getCurrentPosition());
 			toNextHumanTurn();
 			Assert.True(Play.isShown("JailMenu_PayButton"), Play.screen());
 			Assert.False(Play.isShown("JailMenu_UseCardButton"));
-			int cash = human().getCash();
+			int cash = Play.human().getCash();
 			Play.click("JailMenu_PayButton");
 			Play.wait(0.5f);
-			Assert.False(human().getIsInJail());
-			Assert.Equal(cash - 500, human().getCash());
+			Assert.False(Play.human().getIsInJail());
+			Assert.Equal(cash - 500, Play.human().getCash());
 			Assert.True(Play.isShown("RollButton"), Play.screen());
 		});
 	}
@@ -153,10 +129,10 @@ public class RentCardJailTests
 	public void jailEndsByCardByDoubleOrAfterThreeTurns()
 	{
 		Sandbox.run(() => {
-			toHumanTurn();
+			Play.toHumanTurn();
 			PawnScript pawn = PawnController.getPlayer(PawnController.humanId);
 			pawn.setPosition(10);
-			human().setInJail(true);
+			Play.human().setInJail(true);
 			for (int turn = 1; turn <= 3; turn++) {
 				PawnController.instance.doNextRoll();
 				Play.wait(0.1f);
@@ -164,35 +140,35 @@ public class RentCardJailTests
 				PawnController.instance.diceController.Reset();
 				PawnController.instance.RollCompleteMessageFromRealDices(new Vector2(1, 2));
 				Play.wait(2f);
-				Assert.True(human().getIsInJail());
+				Assert.True(Play.human().getIsInJail());
 				Assert.Equal(10, pawn.getCurrentPosition());
 				toNextHumanTurn();
 			}
 			Assert.False(Play.isShown("JailMenu_RollButton"), Play.screen());
-			roll(1, 2);
-			Assert.False(human().getIsInJail());
+			Play.roll(1, 2);
+			Assert.False(Play.human().getIsInJail());
 			Assert.Equal(13, pawn.getCurrentPosition());
 
 			if (Play.isShown("BuyMenu_DontBuyButton")) {
 				Play.click("BuyMenu_DontBuyButton");
 			}
-			human().addJailCard();
+			Play.human().addJailCard();
 			pawn.setPosition(10);
-			human().setInJail(true);
+			Play.human().setInJail(true);
 			toNextHumanTurn();
 			Play.click("JailMenu_UseCardButton");
 			Play.wait(0.1f);
-			Assert.False(human().getIsInJail());
-			Assert.False(human().hasJailCard());
+			Assert.False(Play.human().getIsInJail());
+			Assert.False(Play.human().hasJailCard());
 			Assert.True(Play.isShown("RollButton"), Play.screen());
 
-			human().setInJail(true);
+			Play.human().setInJail(true);
 			PawnController.instance.doNextRoll();
 			Play.click("JailMenu_RollButton");
 			PawnController.instance.diceController.Reset();
 			PawnController.instance.RollCompleteMessageFromRealDices(new Vector2(3, 3));
 			Play.wait(3f);
-			Assert.False(human().getIsInJail());
+			Assert.False(Play.human().getIsInJail());
 			Assert.Equal(16, pawn.getCurrentPosition());
 		});
 	}
@@ -213,16 +189,16 @@ public class RentCardJailTests
 	public void squareTapOpensItsCardWithTheActionsTheOwnerAllows()
 	{
 		Sandbox.run(() => {
-			toHumanTurn();
+			Play.toHumanTurn();
 			Play.click("1");
 			Assert.Contains("LandInfoMenu/Title: Nepal", Play.screen());
 			Assert.Contains("LandInfoMenu/OwnerName: -", Play.screen());
 			Assert.False(Play.isShown("LandInfoMenu_TradeButton") || Play.isShown("LandInfoMenu_MortgageButton") || Play.isShown("LandInfoMenu_BuildButton"));
 			Play.click("LandInfoMenu_CloseButton");
 
-			human().buy(600, 1);
-			human().buy(600, 3);
-			player(robotId()).buy(1000, 6);
+			Play.human().buy(600, 1);
+			Play.human().buy(600, 3);
+			Play.player(robotId()).buy(1000, 6);
 			Play.click("1");
 			Assert.True(Play.isShown("LandInfoMenu_MortgageButton") && Play.isShown("LandInfoMenu_BuildButton"));
 			Assert.False(Play.isShown("LandInfoMenu_TradeButton"));
@@ -231,7 +207,7 @@ public class RentCardJailTests
 			Play.click("BuildMenu_CancelButton");
 
 			Play.click("6");
-			Assert.Contains("LandInfoMenu/OwnerName: " + player(robotId()).playerName, Play.screen());
+			Assert.Contains("LandInfoMenu/OwnerName: " + Play.player(robotId()).playerName, Play.screen());
 			Assert.True(Play.isShown("LandInfoMenu_TradeButton"));
 			Assert.False(Play.isShown("LandInfoMenu_MortgageButton") || Play.isShown("LandInfoMenu_BuildButton"));
 			Play.click("LandInfoMenu_TradeButton");

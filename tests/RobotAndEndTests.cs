@@ -34,10 +34,6 @@ public class RobotAndEndTests
 		return taps;
 	}
 
-	static AbstractPlayer player(int id)
-	{
-		return PawnController.getPlayer(id).getModel();
-	}
 
 	[Fact]
 	public void robotsPlayLongWithTradesAndNoFaultOrStall()
@@ -78,14 +74,14 @@ public class RobotAndEndTests
 			int robot = PawnController.getCurrentPlayerIndex();
 			Assert.NotEqual(PawnController.humanId, robot);
 			PawnController.instance.diceController.Reset();
-			player(robot).addCash(601 - player(robot).getCash());
+			Play.player(robot).addCash(601 - Play.player(robot).getCash());
 			PawnController.instance.RollCompleteMessageFromRealDices(new Vector2(1, 2));
 			while (LandsController.getLand(3).ownerId == -1) {
 				Play.wait(0.1f);
 			}
 			Assert.Equal(robot, LandsController.getLand(3).ownerId);
-			Assert.Equal(1, player(robot).getCash());
-			Assert.Equal(601, player(robot).getNetWorth());
+			Assert.Equal(1, Play.player(robot).getCash());
+			Assert.Equal(601, Play.player(robot).getNetWorth());
 
 			while (PawnController.getCurrentPlayerIndex() == robot) {
 				Play.wait(0.1f);
@@ -93,12 +89,12 @@ public class RobotAndEndTests
 			int next = PawnController.getCurrentPlayerIndex();
 			Assert.NotEqual(PawnController.humanId, next);
 			PawnController.instance.diceController.Reset();
-			player(next).addCash(1000 - player(next).getCash());
+			Play.player(next).addCash(1000 - Play.player(next).getCash());
 			PawnController.instance.RollCompleteMessageFromRealDices(new Vector2(2, 4));
 			Play.wait(3);
 			Assert.True(Play.isShown("AuctionMenu_DeclineButton"));
 			Assert.Equal(-1, LandsController.getLand(6).ownerId);
-			Assert.Equal(1000, player(next).getCash());
+			Assert.Equal(1000, Play.player(next).getCash());
 		});
 	}
 
@@ -107,7 +103,7 @@ public class RobotAndEndTests
 	{
 		Sandbox.run(() => {
 			Play.newSoloGame();
-			AbstractPlayer human = player(PawnController.humanId);
+			AbstractPlayer human = Play.player(PawnController.humanId);
 			playHuman(120, "RollButton");
 			human.addCash(-human.getCash() - 1000);
 			playHuman(30, "BankruptButton");
@@ -144,24 +140,24 @@ public class RobotAndEndTests
 			Play.newSoloGame();
 			int human = PawnController.humanId;
 			Assert.Equal(2, human);
-			player(0).addCash(-50000);
+			Play.player(0).addCash(-50000);
 			playHuman(60, "BankruptMenu_OKButton");
-			Assert.True(player(0).getIsBankrupt());
-			Assert.Contains("BankruptMenu/PlayerName: " + player(0).playerName, Play.screen());
-			player(1).addCash(-50000);
+			Assert.True(Play.player(0).getIsBankrupt());
+			Assert.Contains("BankruptMenu/PlayerName: " + Play.player(0).playerName, Play.screen());
+			Play.player(1).addCash(-50000);
 			playHuman(120, "RollButton");
-			Assert.True(player(1).getIsBankrupt());
-			Assert.True(player(1).getBankruptedAt() > player(0).getBankruptedAt());
-			player(human).addCash(-player(human).getCash() - 1000);
+			Assert.True(Play.player(1).getIsBankrupt());
+			Assert.True(Play.player(1).getBankruptedAt() > Play.player(0).getBankruptedAt());
+			Play.player(human).addCash(-Play.player(human).getCash() - 1000);
 			playHuman(30, "BankruptButton");
 			Play.click("BankruptButton");
 			Play.click("PlayerBankruptPromtMenu_YesButton");
 			Play.wait(3);
 			string screen = Play.screen();
-			Assert.Contains("Name0: " + player(3).playerName, screen);
-			Assert.Contains("Name1: " + player(human).playerName, screen);
-			Assert.Contains("Name2: " + player(1).playerName, screen);
-			Assert.Contains("Name3: " + player(0).playerName, screen);
+			Assert.Contains("Name0: " + Play.player(3).playerName, screen);
+			Assert.Contains("Name1: " + Play.player(human).playerName, screen);
+			Assert.Contains("Name2: " + Play.player(1).playerName, screen);
+			Assert.Contains("Name3: " + Play.player(0).playerName, screen);
 			Assert.Contains("POINTS +3", screen);
 			Assert.Equal(23, UserModel.instance.points);
 		});
@@ -185,11 +181,11 @@ public class RobotAndEndTests
 				Play.wait(3.5f);
 				Play.click("QueueMenu_OKButton");
 				Play.wait(1);
-				AbstractPlayer human = player(PawnController.humanId);
+				AbstractPlayer human = Play.player(PawnController.humanId);
 				playHuman(60, "EndTurnButton");
 				int cash = human.getCash();
 				Play.click("EndTurnButton");
-				player(1 - PawnController.humanId).addCash(-50000);
+				Play.player(1 - PawnController.humanId).addCash(-50000);
 				playHuman(60, "WinLooseMenu_MenuButton");
 				Play.wait(2);
 				Assert.Contains("YOU WON", Play.screen());

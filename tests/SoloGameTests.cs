@@ -4,28 +4,8 @@ using Xunit;
 // Solo game set-up, turns, buying, auctions and resuming a saved game, played through the game scene.
 public class SoloGameTests
 {
-	static AbstractPlayer human()
-	{
-		return PawnController.getPlayer(PawnController.humanId).getModel();
-	}
 
-	static void toHumanTurn()
-	{
-		Play.newSoloGame();
-		for (int i = 0; i < 240 && !Play.isShown("RollButton"); i++) {
-			Play.wait(0.5f);
-		}
-		Assert.True(Play.isShown("RollButton"), Play.screen());
-	}
 
-	// Taps Roll, then lands the two dice on the given faces instead of the random throw.
-	static void roll(int a, int b)
-	{
-		Play.click("RollButton");
-		PawnController.instance.diceController.Reset();
-		PawnController.instance.RollCompleteMessageFromRealDices(new Vector2(a, b));
-		Play.wait(3f);
-	}
 
 	static string seats()
 	{
@@ -84,7 +64,7 @@ public class SoloGameTests
 	public void rollHopsThePawnByTheDiceAndEndTurnPassesOn()
 	{
 		Sandbox.run(() => {
-			toHumanTurn();
+			Play.toHumanTurn();
 			int start = PawnController.getPlayer(PawnController.humanId).getCurrentPosition();
 			Play.click("RollButton");
 			Play.wait(4f);
@@ -102,16 +82,16 @@ public class SoloGameTests
 	public void goPaysMoreForLandingOnItThanForPassingIt()
 	{
 		Sandbox.run(() => {
-			toHumanTurn();
-			int cash = human().getCash();
+			Play.toHumanTurn();
+			int cash = Play.human().getCash();
 			PawnController.getPlayer(PawnController.humanId).setPosition(36);
-			roll(2, 2);
-			Assert.Equal(cash + 3000, human().getCash());
+			Play.roll(2, 2);
+			Assert.Equal(cash + 3000, Play.human().getCash());
 			Assert.True(Play.isShown("RollButton"));
 			PawnController.getPlayer(PawnController.humanId).setPosition(39);
-			roll(1, 1);
+			Play.roll(1, 1);
 			Assert.Equal(1, PawnController.getPlayer(PawnController.humanId).getCurrentPosition());
-			Assert.Equal(cash + 5000, human().getCash());
+			Assert.Equal(cash + 5000, Play.human().getCash());
 		});
 	}
 
@@ -119,19 +99,19 @@ public class SoloGameTests
 	public void thirdDoubleSendsThePawnToJailWithoutGoBonus()
 	{
 		Sandbox.run(() => {
-			toHumanTurn();
+			Play.toHumanTurn();
 			PawnController.getPlayer(PawnController.humanId).setPosition(0);
-			roll(5, 5);
+			Play.roll(5, 5);
 			Assert.True(Play.isShown("RollButton"));
 			PawnController.getPlayer(PawnController.humanId).setPosition(0);
-			roll(5, 5);
-			int cash = human().getCash();
+			Play.roll(5, 5);
+			int cash = Play.human().getCash();
 			PawnController.getPlayer(PawnController.humanId).setPosition(20);
-			roll(6, 6);
+			Play.roll(6, 6);
 			Play.wait(6f);
-			Assert.True(human().getIsInJail());
+			Assert.True(Play.human().getIsInJail());
 			Assert.Equal(10, PawnController.getPlayer(PawnController.humanId).getCurrentPosition());
-			Assert.Equal(cash, human().getCash());
+			Assert.Equal(cash, Play.human().getCash());
 			Assert.True(Play.isShown("EndTurnButton"));
 			Assert.False(Play.isShown("RollButton"));
 		});
@@ -141,13 +121,13 @@ public class SoloGameTests
 	public void buyTakesThePriceAndTheSquare()
 	{
 		Sandbox.run(() => {
-			toHumanTurn();
-			int cash = human().getCash();
-			roll(1, 2);
+			Play.toHumanTurn();
+			int cash = Play.human().getCash();
+			Play.roll(1, 2);
 			Play.click("BuyMenu_BuyButton");
 			Play.wait(0.5f);
 			Assert.Equal(PawnController.humanId, LandsController.getLand(3).ownerId);
-			Assert.Equal(cash - LandsController.getLand(3).price, human().getCash());
+			Assert.Equal(cash - LandsController.getLand(3).price, Play.human().getCash());
 			Assert.False(Play.isShown("BuyMenu_BuyButton"));
 			Assert.True(Play.isShown("EndTurnButton"));
 		});
@@ -157,20 +137,20 @@ public class SoloGameTests
 	public void buyIsRefusedBelowThePriceAndAllowedAtExactlyThePrice()
 	{
 		Sandbox.run(() => {
-			toHumanTurn();
-			roll(1, 2);
+			Play.toHumanTurn();
+			Play.roll(1, 2);
 			int price = LandsController.getLand(3).price;
-			human().addCash(price - 10 - human().getCash());
+			Play.human().addCash(price - 10 - Play.human().getCash());
 			Play.click("BuyMenu_BuyButton");
 			Play.wait(0.5f);
 			Assert.True(Play.isShown("BuyMenu_BuyButton"));
 			Assert.Equal(-1, LandsController.getLand(3).ownerId);
-			Assert.Equal(price - 10, human().getCash());
-			human().addCash(10);
+			Assert.Equal(price - 10, Play.human().getCash());
+			Play.human().addCash(10);
 			Play.click("BuyMenu_BuyButton");
 			Play.wait(0.5f);
 			Assert.Equal(PawnController.humanId, LandsController.getLand(3).ownerId);
-			Assert.Equal(0, human().getCash());
+			Assert.Equal(0, Play.human().getCash());
 		});
 	}
 
@@ -178,8 +158,8 @@ public class SoloGameTests
 	public void auctionWinnerPaysItsBidAndOwnsTheSquare()
 	{
 		Sandbox.run(() => {
-			toHumanTurn();
-			roll(1, 2);
+			Play.toHumanTurn();
+			Play.roll(1, 2);
 			int[] cash = new int[4];
 			for (int i = 0; i < 4; i++) {
 				cash[i] = PawnController.getPlayer(i).getModel().getCash();
@@ -208,14 +188,14 @@ public class SoloGameTests
 	{
 		string prefs = Sandbox.newPrefsFile();
 		Sandbox.run(() => {
-			toHumanTurn();
-			roll(1, 2);
+			Play.toHumanTurn();
+			Play.roll(1, 2);
 			Play.click("BuyMenu_BuyButton");
 			Play.wait(0.5f);
-			human().buy(LandsController.getLand(1).price, 1);
-			human().changeHouseCount(3, 2);
-			human().buy(LandsController.getLand(5).price, 5);
-			human().mortgage(5);
+			Play.human().buy(LandsController.getLand(1).price, 1);
+			Play.human().changeHouseCount(3, 2);
+			Play.human().buy(LandsController.getLand(5).price, 5);
+			Play.human().mortgage(5);
 			PlayerPrefs.SetString("test_seats", seats());
 		}, prefs);
 		Sandbox.run(() => {
