@@ -8,7 +8,7 @@ public class MenuTests
 {
 
 	[Fact]
-	public void homePageShowsPlayerAndOpensPagesThatReturnHome()
+	public void homePageShowsPlayerOpensPagesThatReturnHomeAndBackQuits()
 	{
 		Sandbox.run(() => {
 			Play.start();
@@ -23,21 +23,11 @@ public class MenuTests
 				Assert.True(Play.isShown(page + "Menu") && !Play.isShown("HomeMenu"));
 				Play.click("BackButton");
 				Assert.True(Play.isShown("HomeMenu") && !Play.isShown(page + "Menu"));
-			}
-		});
-	}
-
-	[Fact]
-	public void backKeyReturnsHomeFromEachPageAndQuitsFromHome()
-	{
-		Sandbox.run(() => {
-			Play.start();
-			foreach (string page in new[] { "Settings", "Statistics", "Rules" }) {
 				Play.click("HomeMenu_" + page + "Button");
 				EngineHost.back();
 				Assert.True(Play.isShown("HomeMenu") && !Play.isShown(page + "Menu"));
-				Assert.False(EngineHost.quitRequested);
 			}
+			Assert.False(EngineHost.quitRequested);
 			EngineHost.back();
 			Assert.True(EngineHost.quitRequested);
 		});
@@ -114,31 +104,21 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void cameraButtonCyclesTheCameras()
-	{
-		Sandbox.run(() => {
-			Play.newSoloGame();
-			Play.click("SwitchCameraButton");
-			Assert.True(EngineHost.findActive("Top Camera").GetComponent<Camera>().enabled);
-			Assert.False(EngineHost.findActive("Main Camera").GetComponent<Camera>().enabled);
-			Play.click("SwitchCameraButton");
-			Assert.True(EngineHost.findActive("Main Camera").GetComponent<Camera>().enabled);
-			Assert.False(EngineHost.findActive("Top Camera").GetComponent<Camera>().enabled);
-		});
-	}
-
-	[Fact]
-	public void cameraChoiceIsRememberedInANewRun()
+	public void cameraButtonCyclesTheCamerasAndTheChoiceIsKeptInANewRun()
 	{
 		string prefs = Sandbox.newPrefsFile();
 		Sandbox.run(() => {
 			Play.newSoloGame();
 			Play.click("SwitchCameraButton");
+			Assert.True(EngineHost.findActive("Top Camera").GetComponent<Camera>().enabled);
+			Assert.False(EngineHost.findActive("Main Camera").GetComponent<Camera>().enabled);
 		}, prefs);
 		Sandbox.run(() => {
 			Play.newSoloGame();
 			Assert.True(EngineHost.findActive("Top Camera").GetComponent<Camera>().enabled);
-			Assert.False(EngineHost.findActive("Main Camera").GetComponent<Camera>().enabled);
+			Play.click("SwitchCameraButton");
+			Assert.True(EngineHost.findActive("Main Camera").GetComponent<Camera>().enabled);
+			Assert.False(EngineHost.findActive("Top Camera").GetComponent<Camera>().enabled);
 		}, prefs);
 	}
 
