@@ -28,28 +28,7 @@ public static class GameScene
 
 		GameObject controllers = root("GameController");
 		GameMenuController menu = controllers.AddComponent<GameMenuController>();
-		controllers.AddComponent<AudioSource>();
-		controllers.AddComponent<AudioSource>();
-		SoundEffects sounds = controllers.AddComponent<SoundEffects>();
-		sounds.buttonClick = clip("buttonClick");
-		sounds.buttonClick2 = clip("buttonClick2");
-		sounds.buttonClickFail = clip("buttonClickFail");
-		sounds.switchClick = clip("switchClick");
-		sounds.showPawnInOrder = clip("showPawnInOrder");
-		sounds.setPlayerTurn = clip("setPlayerTurn");
-		sounds.humanPlayerTurnNotifySound = clip("humanPlayerTurnNotifySound");
-		sounds.chance = clip("chance");
-		sounds.fly = clip("fly");
-		sounds.police = clip("police");
-		sounds.sell = clip("sell");
-		sounds.unmortgage = clip("unmortgage");
-		sounds.tradeOffer = clip("tradeOffer");
-		sounds.tradeSuccess = clip("tradeSuccess");
-		sounds.message = clip("message");
-		sounds.bell = clip("bell");
-		sounds.win = clip("win");
-		sounds.loose = clip("loose");
-		sounds.screenshotSound = clip("screenshotSound");
+		MenuScene.addSoundEffects(controllers);
 		controllers.AddComponent<TimeController>();
 		controllers.AddComponent<ChanceController>();
 
@@ -80,7 +59,7 @@ public static class GameScene
 			GameObject pawn = hidden(pawnsRoot, colorNames[i] + "Pawn");
 			pawn.transform.localPosition = new Vector3(-0.3f + 0.2f * i, 0, 0);
 			pawn.AddComponent<MeshRenderer>().material = pawnController.materials[i];
-			pawn.AddComponent<AudioSource>().clip = clip("pawnStep");
+			pawn.AddComponent<AudioSource>().clip = MenuScene.blankClip("pawnStep");
 			pawnController.pawns[i] = pawn.AddComponent<PawnScript>();
 
 			GameObject mark = hidden(lands.gameObject, colorNames[i] + "OwnerMark");
@@ -100,7 +79,7 @@ public static class GameScene
 		cameraSwitch.lights = new Light[] { child(cameras, "Main Light").AddComponent<Light>(), child(cameras, "Top Light").AddComponent<Light>() };
 		GameObject music = child(cameras, "GameMusic");
 		AudioSource musicSource = music.AddComponent<AudioSource>();
-		musicSource.clip = clip("gameMusic");
+		musicSource.clip = MenuScene.blankClip("gameMusic");
 		musicSource.loop = true;
 		music.AddComponent<GameMusicScript>();
 
@@ -780,10 +759,5 @@ public static class GameScene
 		item.name = name;
 		item.color = color;
 		return item;
-	}
-
-	static AudioClip clip(string name)
-	{
-		return AudioClip.Create(name, 1, 1, 44100, false);
 	}
 }

@@ -37,28 +37,7 @@ public static class MenuScene {
 		camera.AddComponent<Camera> ();
 
 		GameObject sounds = top ("SoundEffects");
-		sounds.AddComponent<AudioSource> ();
-		sounds.AddComponent<AudioSource> ();
-		SoundEffects soundEffects = sounds.AddComponent<SoundEffects> ();
-		soundEffects.buttonClick = blankClip ("buttonClick");
-		soundEffects.buttonClick2 = blankClip ("buttonClick2");
-		soundEffects.buttonClickFail = blankClip ("buttonClickFail");
-		soundEffects.switchClick = blankClip ("switchClick");
-		soundEffects.showPawnInOrder = blankClip ("showPawnInOrder");
-		soundEffects.setPlayerTurn = blankClip ("setPlayerTurn");
-		soundEffects.humanPlayerTurnNotifySound = blankClip ("humanPlayerTurnNotifySound");
-		soundEffects.chance = blankClip ("chance");
-		soundEffects.fly = blankClip ("fly");
-		soundEffects.police = blankClip ("police");
-		soundEffects.sell = blankClip ("sell");
-		soundEffects.unmortgage = blankClip ("unmortgage");
-		soundEffects.tradeOffer = blankClip ("tradeOffer");
-		soundEffects.tradeSuccess = blankClip ("tradeSuccess");
-		soundEffects.message = blankClip ("message");
-		soundEffects.bell = blankClip ("bell");
-		soundEffects.win = blankClip ("win");
-		soundEffects.loose = blankClip ("loose");
-		soundEffects.screenshotSound = blankClip ("screenshotSound");
+		addSoundEffects (sounds);
 
 		GameObject music = top ("Music");
 		AudioSource musicSource = music.AddComponent<AudioSource> ();
@@ -131,7 +110,36 @@ public static class MenuScene {
 		label (parent, name, text, x, y).gameObject.AddComponent<BoxCollider> ();
 	}
 
-	static AudioClip blankClip (string name) {
+	/// <summary>
+	/// SoundEffects on holder, with its two sources and a blank clip for every sound.
+	/// </summary>
+	public static SoundEffects addSoundEffects (GameObject holder) {
+		holder.AddComponent<AudioSource> ();
+		holder.AddComponent<AudioSource> ();
+		SoundEffects soundEffects = holder.AddComponent<SoundEffects> ();
+		soundEffects.buttonClick = blankClip ("buttonClick");
+		soundEffects.buttonClick2 = blankClip ("buttonClick2");
+		soundEffects.buttonClickFail = blankClip ("buttonClickFail");
+		soundEffects.switchClick = blankClip ("switchClick");
+		soundEffects.showPawnInOrder = blankClip ("showPawnInOrder");
+		soundEffects.setPlayerTurn = blankClip ("setPlayerTurn");
+		soundEffects.humanPlayerTurnNotifySound = blankClip ("humanPlayerTurnNotifySound");
+		soundEffects.chance = blankClip ("chance");
+		soundEffects.fly = blankClip ("fly");
+		soundEffects.police = blankClip ("police");
+		soundEffects.sell = blankClip ("sell");
+		soundEffects.unmortgage = blankClip ("unmortgage");
+		soundEffects.tradeOffer = blankClip ("tradeOffer");
+		soundEffects.tradeSuccess = blankClip ("tradeSuccess");
+		soundEffects.message = blankClip ("message");
+		soundEffects.bell = blankClip ("bell");
+		soundEffects.win = blankClip ("win");
+		soundEffects.loose = blankClip ("loose");
+		soundEffects.screenshotSound = blankClip ("screenshotSound");
+		return soundEffects;
+	}
+
+	public static AudioClip blankClip (string name) {
 		return AudioClip.Create (name, 1, 1, 44100, false);
 	}
 }
