@@ -7,6 +7,9 @@ using UnityEngine;
 public static class Program
 {
 	public static readonly string[] buildScenes = { "menu", "game", "dice" };
+	// The game time that passes after the start and after a tap, a back-key press or typed text, as
+	// between a person's taps.
+	const float tapMoment = 0.2f;
 
 	public static int Main(string[] args)
 	{
@@ -19,6 +22,7 @@ public static class Program
 			}
 		}
 		EngineHost.start(buildScenes, scene);
+		EngineHost.wait(tapMoment);
 		string line;
 		while (!EngineHost.quitRequested && (line = Console.ReadLine()) != null) {
 			line = line.Trim();
@@ -32,14 +36,17 @@ public static class Program
 				if (!EngineHost.tap(argument)) {
 					Console.WriteLine("no active object named " + argument);
 				}
+				EngineHost.wait(tapMoment);
 				break;
 			case "back":
 				EngineHost.back();
+				EngineHost.wait(tapMoment);
 				break;
 			case "type":
 				if (!EngineHost.type(argument)) {
 					Console.WriteLine("no keyboard is open");
 				}
+				EngineHost.wait(tapMoment);
 				break;
 			case "wait":
 				float seconds;

@@ -155,9 +155,16 @@ public class MenuTests
 			Play.start();
 			AudioSource menuMusic = EngineHost.findActive("Music").GetComponent<AudioSource>();
 			Assert.True(menuMusic.isPlaying);
-			Play.soloGameFromMenu();
-			Assert.False(menuMusic.isPlaying);
+			Play.click("NewGameButton");
+			Play.wait(0.5f);
+			Play.click("StartMenu_StartButton");
+			Play.wait(0.1f);
 			AudioSource gameMusic = EngineHost.findActive("GameMusic").GetComponent<AudioSource>();
+			Assert.False(gameMusic.isPlaying);
+			Play.wait(3.4f);
+			Play.click("QueueMenu_OKButton");
+			Play.wait(1f);
+			Assert.False(menuMusic.isPlaying);
 			Assert.False(gameMusic.isPlaying);
 			Play.click("PauseButton");
 			Play.wait(1.1f);

@@ -82,4 +82,23 @@ public static class Play
 		PawnController.instance.RollCompleteMessageFromRealDices(new Vector2(a, b));
 		wait(3f);
 	}
+
+	/// <summary>
+	/// Runs the Host program on the typed lines and returns what it printed.
+	/// </summary>
+	public static string host(string typed, params string[] arguments)
+	{
+		System.IO.TextReader input = System.Console.In;
+		System.IO.TextWriter output = System.Console.Out;
+		System.IO.StringWriter printed = new System.IO.StringWriter();
+		System.Console.SetIn(new System.IO.StringReader(typed));
+		System.Console.SetOut(printed);
+		try {
+			Program.Main(arguments);
+		} finally {
+			System.Console.SetIn(input);
+			System.Console.SetOut(output);
+		}
+		return printed.ToString();
+	}
 }

@@ -218,6 +218,13 @@ public class PropertyTests
 			Assert.Equal(worth[0] - 1250 - 1000 + 5500, human.getNetWorth());
 			Assert.Equal(worth[1] + 1250 + 1000 - 5500, amy.getNetWorth());
 			Assert.Equal(me, PlayerPrefs.GetInt("LAND_OWNER_ID37"));
+
+			// The same trade undone as a trade that another client sent.
+			new TradeOffer(3, me, 1500, 250, "6-", "37-35-").applyForRPC();
+			Assert.Equal(me, LandsController.getLand(6).ownerId);
+			Assert.Equal(3, LandsController.getLand(35).ownerId);
+			Assert.Equal(cash, new[] { human.getCash(), amy.getCash() });
+			Assert.Equal(worth, new[] { human.getNetWorth(), amy.getNetWorth() });
 		});
 	}
 }

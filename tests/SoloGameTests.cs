@@ -61,6 +61,28 @@ public class SoloGameTests
 	}
 
 	[Fact]
+	public void hostTapsTypedWithNoWaitStartTheChosenCountAndContinueTheSave()
+	{
+		string prefs = Sandbox.newPrefsFile();
+		Sandbox.run(() => {
+			string printed = Play.host("click NewGameButton\nclick StartMenu_NumberOfPlayers\nclick StartMenu_NumberOfPlayers\nclick StartMenu_StartButton\nwait 3.5\nclick QueueMenu_OKButton\nwait 1\n");
+			Assert.DoesNotContain("Exception", printed);
+			Assert.Equal(3, GameManager.instance.numberOfPlayers);
+			Assert.True(Play.isShown("InfoPanel2"));
+			Assert.False(Play.isShown("InfoPanel3"));
+			for (int i = 0; i < 240 && !Play.isShown("RollButton"); i++) {
+				Play.wait(0.5f);
+			}
+			Play.human().buy(LandsController.getLand(1).price, 1);
+		}, prefs);
+		Sandbox.run(() => {
+			string printed = Play.host("click LoadSavedGameMenu_ContinueButton\nwait 1\n", "game");
+			Assert.DoesNotContain("Exception", printed);
+			Assert.Equal(PawnController.humanId, LandsController.getLand(1).ownerId);
+		}, prefs);
+	}
+
+	[Fact]
 	public void rollHopsThePawnByTheDiceAndEndTurnPassesOn()
 	{
 		Sandbox.run(() => {
@@ -180,6 +202,17 @@ public class SoloGameTests
 			Assert.Contains("CurrentBid: " + StringFormatter.formatMoney(cash[winner] - model.getCash()), screen);
 			Assert.True(cash[winner] > model.getCash());
 			Assert.True(Play.isShown("EndTurnButton"));
+
+			Play.click("EndTurnButton");
+			for (int i = 0; i < 240 && !Play.isShown("RollButton"); i++) {
+				Play.wait(0.5f);
+			}
+			Play.roll(1, 2);
+			Play.click("BuyMenu_AuctionButton");
+			Play.wait(0.5f);
+			AuctionMenuScript auction = MenuController<GameMenuController>.instance.popups.auctionMenu.GetComponent<AuctionMenuScript>();
+			Assert.Equal(string.Empty, auction.currentBidPrice.text);
+			Assert.Equal(string.Empty, auction.currentBidPlayerName.text);
 		});
 	}
 

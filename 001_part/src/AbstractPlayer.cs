@@ -421,8 +421,8 @@ public abstract class AbstractPlayer
     }
 
     /// <summary>
-    /// The receiving side of buyLand. Here one model plays both seller and buyer, so the seller's
-    /// cash and value change on this object.
+    /// The receiving side of buyLand: the seller gets the price and loses the land's value, as in
+    /// buy, without sending the change again.
     /// </summary>
     public void buyForRPC(int price, int landId)
     {
@@ -432,8 +432,8 @@ public abstract class AbstractPlayer
         
         if (land.ownerId != -1)
         {
-            addCash(price);
-            addOwnedValue(0 - land.price);
+            PawnController.getPlayer(land.ownerId).getModel().addCash(price);
+            PawnController.getPlayer(land.ownerId).getModel().addOwnedValue(0 - land.price);
             land.sell();
         }
         

@@ -81,6 +81,7 @@ public static class GameScene
 		AudioSource musicSource = music.AddComponent<AudioSource>();
 		musicSource.clip = MenuScene.blankClip("gameMusic");
 		musicSource.loop = true;
+		musicSource.enabled = false;
 		music.AddComponent<GameMusicScript>();
 
 		GameObject ui = root("UI");
@@ -506,9 +507,9 @@ public static class GameScene
 		MeshRenderer image2 = image(page2, "Image");
 		auctionMenu.page2LandTitle = label(page2, "Title", string.Empty);
 		auctionMenu.landIcon = image(page2, "LandIcon");
-		auctionMenu.currentBidColorTexts = new TextMesh[] { label(page2, "CurrentBidLabel", string.Empty) };
 		auctionMenu.currentBidPlayerName = label(page2, "CurrentBidder", string.Empty);
 		auctionMenu.currentBidPrice = label(page2, "CurrentBid", string.Empty);
+		auctionMenu.currentBidColorTexts = new TextMesh[] { auctionMenu.currentBidPlayerName, auctionMenu.currentBidPrice };
 		label(page2, "WinnerLabel", "WINNER:");
 		auctionMenu.winnerName = label(page2, "Winner", "-");
 		auctionMenu.finishButton = button(page2, "AuctionMenu_FinishButton", "FINISH");
