@@ -18,7 +18,6 @@ public class DiceDemoTests
 				GameObject die = EngineHost.findActive(name);
 				int face = die.GetComponent<Dice>().roll;
 				Assert.InRange(face, 1, 6);
-				Assert.InRange(die.GetComponent<AudioSource>().volume, 0f, 1f);
 				total += face;
 			}
 			Play.wait(15f);

@@ -6,7 +6,7 @@ using System.IO;
 using System.Threading;
 using Xunit;
 
-// J21: the relay stand-in and two Host processes play an online game as two users would.
+// An online game: the relay stand-in and two Host processes play it as two users would.
 public class OnlineTests
 {
 	// A child process fed through stdin whose output lines are queued as they come.

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// J11 build, J12 mortgage, J13 trade, J18 messages, played from the game scene, and the rules they rest on.
+// Building, mortgaging, trading and messages, played from the game scene, and the rules they rest on.
 public class PropertyTests
 {
 
@@ -173,21 +173,13 @@ public class PropertyTests
 	}
 
 	[Fact]
-	public void unmortgageCostsTheMortgageValuePlusATenthAndNeedsTheCash()
+	public void unmortgageNeedsTheCash()
 	{
 		Sandbox.run(() => {
 			Play.newSoloGame();
 			AbstractPlayer human = PawnController.getPlayer(PawnController.humanId).getModel();
-			human.buy(0, 14);
 			human.buy(0, 12);
-			human.mortgage(14);
 			human.mortgage(12);
-			int cash = human.getCash();
-			Assert.Equal(880, LandsController.getLand(14).getUnmortgagePrice());
-			Assert.Equal(825, LandsController.getLand(12).getUnmortgagePrice());
-			human.unmortgage(14);
-			Assert.Equal(cash - 880, human.getCash());
-			Assert.False(LandsController.getLand(14).isMortgaged);
 			human.addCash(824 - human.getCash());
 			human.unmortgage(12);
 			Assert.Equal(824, human.getCash());

@@ -4,7 +4,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-// J14 robot turns, J15 bankruptcy and the end screens, J22 points and statistics.
+// Robot turns, bankruptcy and the end screens, points and statistics.
 public class RobotAndEndTests
 {
 	static readonly string[] humanTaps = { "BankruptMenu_OKButton", "TradeInfoMenu_OKButton", "ChanceMenu_OKButton", "TradeMenu_NegativeReultOKButton", "TradeMenu_DeclineButton",

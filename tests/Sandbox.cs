@@ -34,13 +34,13 @@ public static class Sandbox
 
 	/// <summary>
 	/// Runs body (a lambda that captures nothing) in a fresh program whose PlayerPrefs live in
-	/// prefsFile (a new empty file when null), with the given random seed.
+	/// prefsFile (a new empty file when null), with random seed 1 and the English language.
 	/// </summary>
-	public static void run(Action body, string prefsFile = null, int seed = 1, string language = "English")
+	public static void run(Action body, string prefsFile = null)
 	{
 		Environment.SetEnvironmentVariable("GAME_PREFS", prefsFile ?? newPrefsFile());
-		Environment.SetEnvironmentVariable("GAME_SEED", seed.ToString());
-		Environment.SetEnvironmentVariable("GAME_LANGUAGE", language);
+		Environment.SetEnvironmentVariable("GAME_SEED", "1");
+		Environment.SetEnvironmentVariable("GAME_LANGUAGE", "English");
 		FreshContext context = new FreshContext();
 		try {
 			Assembly tests = context.LoadFromAssemblyPath(typeof(Sandbox).Assembly.Location);

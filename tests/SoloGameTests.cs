@@ -140,22 +140,6 @@ public class SoloGameTests
 	}
 
 	[Fact]
-	public void buyTakesThePriceAndTheSquare()
-	{
-		Sandbox.run(() => {
-			Play.toHumanTurn();
-			int cash = Play.human().getCash();
-			Play.roll(1, 2);
-			Play.click("BuyMenu_BuyButton");
-			Play.wait(0.5f);
-			Assert.Equal(PawnController.humanId, LandsController.getLand(3).ownerId);
-			Assert.Equal(cash - LandsController.getLand(3).price, Play.human().getCash());
-			Assert.False(Play.isShown("BuyMenu_BuyButton"));
-			Assert.True(Play.isShown("EndTurnButton"));
-		});
-	}
-
-	[Fact]
 	public void buyIsRefusedBelowThePriceAndAllowedAtExactlyThePrice()
 	{
 		Sandbox.run(() => {
@@ -173,6 +157,8 @@ public class SoloGameTests
 			Play.wait(0.5f);
 			Assert.Equal(PawnController.humanId, LandsController.getLand(3).ownerId);
 			Assert.Equal(0, Play.human().getCash());
+			Assert.False(Play.isShown("BuyMenu_BuyButton"));
+			Assert.True(Play.isShown("EndTurnButton"));
 		});
 	}
 

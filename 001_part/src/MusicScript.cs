@@ -16,9 +16,6 @@ public class MusicScript : MonoBehaviour {
 		instance = this;
 		DontDestroyOnLoad (gameObject);
 		audioSource = GetComponent<AudioSource> ();
-		if (audioSource == null) {
-			audioSource = gameObject.AddComponent<AudioSource> ();
-		}
 	}
 
 	public void pause () {

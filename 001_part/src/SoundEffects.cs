@@ -27,13 +27,13 @@ public class SoundEffects : MonoBehaviour {
 	AudioSource loopSource;
 
 	/// <summary>
-	/// The first AudioSource plays one-shot sounds, the second the loop; missing ones are added.
+	/// The first AudioSource plays one-shot sounds, the second the loop.
 	/// </summary>
 	void Awake () {
 		instance = this;
 		AudioSource[] sources = GetComponents<AudioSource> ();
-		soundSource = sources.Length > 0 ? sources[0] : gameObject.AddComponent<AudioSource> ();
-		loopSource = sources.Length > 1 ? sources[1] : gameObject.AddComponent<AudioSource> ();
+		soundSource = sources[0];
+		loopSource = sources[1];
 		loopSource.loop = true;
 	}
 

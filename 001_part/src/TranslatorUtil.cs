@@ -44,7 +44,6 @@ public static class TranslatorUtil {
 		{ "MONOPOLIST", "МОНОПОЛИСТ" },
 		{ "BARON", "БАРОН" },
 		{ "BIGWIG", "ШИШКА" },
-		{ "VIP", "VIP" },
 		{ "GURU", "ГУРУ" },
 		{ "STAR", "ЗВЕЗДА" },
 		{ "RICH", "БОГАЧ" },

@@ -36,7 +36,7 @@ public static class DiceScene
         SoundFX soundFX = die.AddComponent<SoundFX>();
         soundFX.impactLimit = 1;
         soundFX.defaultVolume = 1;
-        soundFX.sfx = blankClip("DiceImpact");
+        soundFX.sfx = MenuScene.blankClip("DiceImpact");
         die.AddComponent<MeshRenderer>().material = new Material(Shader.Find("Standard"));
         for (int i = 1; i <= 6; i++)
         {
@@ -75,7 +75,6 @@ public static class DiceScene
         pawn.transform.localPosition = new Vector3(-5, -3, 0);
         pawn.AddComponent<MeshRenderer>().material = new Material(Shader.Find("Standard"));
         BGPlayer player = pawn.AddComponent<BGPlayer>();
-        player.curPos = 0;
 
         GameObject table = makeTable();
         GameObject dieTemplate = makeDieTemplate();
@@ -120,10 +119,5 @@ public static class DiceScene
         item.AddComponent<BoxCollider>();
         item.AddComponent<Button>();
         return item;
-    }
-
-    static AudioClip blankClip(string name)
-    {
-        return AudioClip.Create(name, 1, 1, 44100, false);
     }
 }

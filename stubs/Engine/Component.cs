@@ -31,10 +31,6 @@ namespace UnityEngine {
 			return m_gameObject.GetComponentInChildren<T>(false);
 		}
 
-		public T GetComponentInChildren<T>(bool includeInactive) {
-			return m_gameObject.GetComponentInChildren<T>(includeInactive);
-		}
-
 		public T[] GetComponentsInChildren<T>() {
 			return m_gameObject.GetComponentsInChildren<T>(false);
 		}
@@ -42,17 +38,9 @@ namespace UnityEngine {
 		public T[] GetComponentsInChildren<T>(bool includeInactive) {
 			return m_gameObject.GetComponentsInChildren<T>(includeInactive);
 		}
-
-		public void SendMessage(string methodName) {
-			m_gameObject.SendMessage(methodName);
-		}
-
-		public void SendMessage(string methodName, object value) {
-			m_gameObject.SendMessage(methodName, value);
-		}
 	}
 
-	public class Transform : Component, IEnumerable {
+	public class Transform : Component {
 		internal readonly List<Transform> children = new List<Transform>();
 		Transform m_parent;
 
@@ -145,10 +133,6 @@ namespace UnityEngine {
 			Quaternion q = Quaternion.AngleAxis(angle, axis);
 			position = point + q * (position - point);
 			rotation = q * rotation;
-		}
-
-		public IEnumerator GetEnumerator() {
-			return children.ToArray().GetEnumerator();
 		}
 
 		internal void detach() {

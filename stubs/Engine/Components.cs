@@ -76,8 +76,6 @@ namespace UnityEngine {
 
 		public Vector3 relativeVelocity { get; }
 		public Collider collider { get; }
-		public GameObject gameObject { get { return collider != null ? collider.gameObject : null; } }
-		public Transform transform { get { return collider != null ? collider.transform : null; } }
 	}
 
 	public class Camera : Behaviour {
@@ -138,9 +136,6 @@ namespace UnityEngine {
 			paused = false;
 		}
 
-		public void PlayOneShot(AudioClip clip) {
-		}
-
 		public void PlayOneShot(AudioClip clip, float volumeScale) {
 		}
 
@@ -151,10 +146,6 @@ namespace UnityEngine {
 
 		public void Pause() {
 			paused = true;
-		}
-
-		public void UnPause() {
-			paused = false;
 		}
 
 		// As Unity's play-on-awake source: it plays when it turns enabled and active, and stops when it turns off.

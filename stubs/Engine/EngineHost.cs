@@ -142,7 +142,6 @@ namespace UnityEngine {
 		static int pendingScene = -1;
 		static bool initialized;
 		internal static GameObject tapped;
-		internal static Scene activeScene;
 
 		class InvokeEntry {
 			public MonoBehaviour target;
@@ -282,9 +281,8 @@ namespace UnityEngine {
 				}
 			}
 			compact();
-			activeScene = new Scene(scenes[index], index);
 			try {
-				SceneManager.raiseSceneLoaded(activeScene);
+				SceneManager.raiseSceneLoaded(new Scene(scenes[index]));
 			} catch (Exception e) {
 				Debug.LogException(e);
 			}

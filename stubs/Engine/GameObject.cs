@@ -115,10 +115,6 @@ namespace UnityEngine {
 			}
 		}
 
-		public void SendMessage(string methodName) {
-			Runtime.sendMessage(this, methodName, new object[0]);
-		}
-
 		public void SendMessage(string methodName, object value) {
 			Runtime.sendMessage(this, methodName, new object[] { value });
 		}

@@ -92,30 +92,6 @@ namespace UnityEngine {
 			return Runtime.instantiate(original, null, null, null);
 		}
 
-		public static Object Instantiate(Object original, Transform parent) {
-			return Runtime.instantiate(original, parent, null, null);
-		}
-
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) {
-			return Runtime.instantiate(original, null, position, rotation);
-		}
-
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent) {
-			return Runtime.instantiate(original, parent, position, rotation);
-		}
-
-		public static T Instantiate<T>(T original) where T : Object {
-			return (T)Runtime.instantiate(original, null, null, null);
-		}
-
-		public static T Instantiate<T>(T original, Transform parent) where T : Object {
-			return (T)Runtime.instantiate(original, parent, null, null);
-		}
-
-		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object {
-			return (T)Runtime.instantiate(original, null, position, rotation);
-		}
-
 		public static T[] FindObjectsOfType<T>() where T : Object {
 			List<T> result = new List<T>();
 			foreach (GameObject go in Runtime.objects) {
@@ -137,10 +113,6 @@ namespace UnityEngine {
 
 	[AttributeUsage(AttributeTargets.Field | AttributeTargets.Property)]
 	public sealed class HideInInspector : Attribute {
-	}
-
-	[AttributeUsage(AttributeTargets.Field)]
-	public sealed class SerializeField : Attribute {
 	}
 
 	[AttributeUsage(AttributeTargets.Method)]

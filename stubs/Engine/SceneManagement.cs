@@ -9,13 +9,11 @@ namespace UnityEngine.SceneManagement {
 	}
 
 	public struct Scene {
-		internal Scene(string name, int buildIndex) {
+		internal Scene(string name) {
 			this.name = name;
-			this.buildIndex = buildIndex;
 		}
 
 		public string name { get; }
-		public int buildIndex { get; }
 	}
 
 	public static class SceneManager {
@@ -27,10 +25,6 @@ namespace UnityEngine.SceneManagement {
 
 		public static void LoadScene(int sceneBuildIndex) {
 			Runtime.requestLoad(sceneBuildIndex);
-		}
-
-		public static Scene GetActiveScene() {
-			return Runtime.activeScene;
 		}
 
 		internal static void raiseSceneLoaded(Scene scene) {

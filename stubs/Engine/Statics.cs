@@ -11,8 +11,6 @@ namespace UnityEngine {
 		internal static double fixedNow;
 		internal static bool inFixedStep;
 
-		public static float time { get { return (float)now; } }
-		public static float deltaTime { get { return inFixedStep ? fixedDeltaTime : EngineHost.frameTime; } }
 		public static float fixedDeltaTime { get; set; } = 0.02f;
 		public static float fixedTime { get { return (float)fixedNow; } }
 		public static int frameCount { get; internal set; }
@@ -95,7 +93,6 @@ namespace UnityEngine {
 			return min + (float)generator.NextDouble() * (max - min);
 		}
 
-		public static float value { get { return (float)generator.NextDouble(); } }
 	}
 
 	public static class Debug {
@@ -191,10 +188,6 @@ namespace UnityEngine {
 			write();
 		}
 
-		public static float GetFloat(string key) {
-			return GetFloat(key, 0f);
-		}
-
 		public static float GetFloat(string key, float defaultValue) {
 			object value;
 			return values.TryGetValue(key, out value) && value is float ? (float)value : defaultValue;
@@ -228,15 +221,6 @@ namespace UnityEngine {
 				write();
 			}
 		}
-
-		public static void DeleteAll() {
-			values.Clear();
-			write();
-		}
-
-		public static void Save() {
-			write();
-		}
 	}
 
 	public class TouchScreenKeyboard {
@@ -249,10 +233,6 @@ namespace UnityEngine {
 		TouchScreenKeyboard(string text) {
 			this.text = text;
 			active = true;
-		}
-
-		public static TouchScreenKeyboard Open(string text) {
-			return Open(text, TouchScreenKeyboardType.Default);
 		}
 
 		public static TouchScreenKeyboard Open(string text, TouchScreenKeyboardType keyboardType) {

@@ -3,9 +3,6 @@ using System;
 using UnityEngine;
 
 public static class NativeController {
-	// A test sets this to make the rewarded video count as ready.
-	public static bool rewardedReadyForTest;
-
 	public static void trackEvent(string name) {
 		Debug.Log("analytics: " + name);
 	}
@@ -19,7 +16,7 @@ public static class NativeController {
 	}
 
 	public static bool isRewardedInterstitialReady() {
-		return rewardedReadyForTest;
+		return false;
 	}
 
 	public static void showRewardedInterstitial(Action onReward) {
