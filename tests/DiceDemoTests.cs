@@ -22,7 +22,7 @@ public class DiceDemoTests
 			}
 			Play.wait(15f);
 			Assert.Equal(total, pawn.curPos);
-			Assert.Equal(Mathf.Min(total, 10), pawn.transform.position.z - start.z, 2);
+			Assert.Equal(System.Math.Min(total, 10), pawn.transform.position.z - start.z, 2);
 			Assert.Equal(start.y, pawn.transform.position.y, 2);
 			Play.click("MenuButton");
 			Play.wait(0.1f);

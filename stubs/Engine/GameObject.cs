@@ -91,10 +91,6 @@ namespace UnityEngine {
 			return all.Length > 0 ? all[0] : default(T);
 		}
 
-		public T[] GetComponentsInChildren<T>() {
-			return GetComponentsInChildren<T>(false);
-		}
-
 		public T[] GetComponentsInChildren<T>(bool includeInactive) {
 			List<T> result = new List<T>();
 			collect(this, includeInactive, result);

@@ -4,8 +4,7 @@ using UnityEngine.Events;
 
 namespace UnityEngine.SceneManagement {
 	public enum LoadSceneMode {
-		Single,
-		Additive
+		Single
 	}
 
 	public struct Scene {
