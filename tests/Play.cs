@@ -65,6 +65,14 @@ public static class Play
 	public static AbstractPlayer toHumanTurn()
 	{
 		newSoloGame();
+		return nextHumanTurn();
+	}
+
+	/// <summary>
+	/// Plays on until the human's Roll button shows.
+	/// </summary>
+	public static AbstractPlayer nextHumanTurn()
+	{
 		for (int i = 0; i < 240 && !isShown("RollButton"); i++) {
 			wait(0.5f);
 		}

@@ -70,9 +70,7 @@ public class SoloGameTests
 			Assert.Equal(3, GameManager.instance.numberOfPlayers);
 			Assert.True(Play.isShown("InfoPanel2"));
 			Assert.False(Play.isShown("InfoPanel3"));
-			for (int i = 0; i < 240 && !Play.isShown("RollButton"); i++) {
-				Play.wait(0.5f);
-			}
+			Play.nextHumanTurn();
 			Play.human().buy(LandsController.getLand(1).price, 1);
 		}, prefs);
 		Sandbox.run(() => {
@@ -190,9 +188,7 @@ public class SoloGameTests
 			Assert.True(Play.isShown("EndTurnButton"));
 
 			Play.click("EndTurnButton");
-			for (int i = 0; i < 240 && !Play.isShown("RollButton"); i++) {
-				Play.wait(0.5f);
-			}
+			Play.nextHumanTurn();
 			Play.roll(1, 2);
 			Play.click("BuyMenu_AuctionButton");
 			Play.wait(0.5f);
