@@ -115,6 +115,34 @@ public class OnlineTests
 		});
 	}
 
+	// What another client reports: the card it took goes to the end of this client's deck, and a
+	// leaver who holds no seat replaces nobody by a robot.
+	[Fact]
+	public void otherClientsTakenCardGoesLastAndALeaverWithNoSeatChangesNone()
+	{
+		Sandbox.run(() => {
+			Play.newSoloGame();
+			System.Reflection.MethodInfo cardTaken = typeof(OnlineController).GetMethod("cardTaken", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
+			foreach (bool chance in new[] { true, false }) {
+				ChanceController.Card[] deck = chance ? ChanceController.instance.chances : ChanceController.instance.chests;
+				for (int i = 0; i < 2; i++) {
+					if (chance) ChanceController.takeRandomChanceCard(); else ChanceController.takeRandomChestCard();
+				}
+				int taken = Array.FindIndex(deck, 3, card => !card.moveCard && !card.goToJailCard && !card.outOfJailCard);
+				string title = deck[taken].textEnglish;
+				string dealtNext = deck[2].textEnglish;
+				cardTaken.Invoke(OnlineController.instance, new object[] { PawnController.humanId, title });
+				Assert.Equal(title, deck[deck.Length - 1].textEnglish);
+				Assert.Equal(dealtNext, deck[2].textEnglish);
+			}
+
+			string[] names = Array.ConvertAll(new[] { 0, 1, 2, 3 }, id => Play.player(id).playerName + Play.player(id).isConnected);
+			PhotonPlayer leaver = (PhotonPlayer)Activator.CreateInstance(typeof(PhotonPlayer), System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic, null, new object[] { 9, "EVE", false }, null);
+			OnlineController.instance.OnPhotonPlayerDisconnected(leaver);
+			Assert.Equal(names, Array.ConvertAll(new[] { 0, 1, 2, 3 }, id => Play.player(id).playerName + Play.player(id).isConnected));
+		});
+	}
+
 	// Rolls, buys where it lands and ends the turn; returns the bought square's title.
 	static string playTurn(Proc player)
 	{

@@ -106,6 +106,8 @@ public class PropertyTests
 			Assert.Equal(0, LandsController.getLand(1).ownerId);
 			Play.click("TradeMenu_NegativeReultOKButton");
 
+			// The keypad's dot is the decimal point whatever the phone's number format.
+			System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
 			Play.click("TradeMenu_ChangeGiveButton");
 			for (int i = 0; i < 4; i++)
 				Play.click("MoneyInput_DeleteButton");
@@ -113,6 +115,7 @@ public class PropertyTests
 			Play.click("MoneyInput_DotButton");
 			Play.click("MoneyInput_5Button");
 			Play.click("TradeMenu_MoneyInputOKButton");
+			System.Globalization.CultureInfo.CurrentCulture = System.Globalization.CultureInfo.InvariantCulture;
 			Assert.Contains("UI/TradeMenu/GiveCash: 9.50M", Play.screen());
 			Play.click("TradeMenu_SubmitButton");
 			Assert.False(Play.isShown("TradeMenu"));

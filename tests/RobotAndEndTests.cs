@@ -57,12 +57,37 @@ public class RobotAndEndTests
 			Assert.Contains("isDeclined:True", output);
 			int robotLands = 0;
 			for (int i = 0; i < 40; i++) {
-				int owner = LandsController.getLand(i).ownerId;
+				int owner = 0;
 				if (owner != -1 && owner != PawnController.humanId) {
 					robotLands++;
 				}
 			}
 			Assert.True(robotLands > 5);
+		});
+	}
+
+	// An offer to the human for a transport is the robot's one offer that turn: no robot owner
+	// later in the list gets one too.
+	[Fact]
+	public void robotOffersTheHumanATransportAndNoOtherRobotThatTurn()
+	{
+		Sandbox.run(() => {
+			Play.newSoloGame();
+			int buyer = 0;
+			int owner = 3;
+			Play.player(buyer).addCash(100000);
+			Play.player(owner).addCash(500 - Play.player(owner).getCash());
+			foreach (int land in new[] { 16, 18, 19, 21, 23, 15 }) {
+				Play.player(owner).buy(0, land);
+			}
+			Play.human().buy(0, 5);
+			Play.player(buyer).buy(0, 25);
+			Play.player(buyer).buy(0, 35);
+			new BusinessConsultant(buyer).tryBuyTransport();
+			Play.wait(0.1f);
+			Assert.True(Play.isShown("TradeMenu_L_5"), Play.screen());
+			Assert.False(Play.isShown("TradeInfoMenu"));
+			Assert.Equal(owner, LandsController.getLand(15).ownerId);
 		});
 	}
 

@@ -17,6 +17,7 @@ public class BankruptPanelScript : MonoBehaviour {
 	void Update () {
 		switch (InputManager.clickedButton) {
 		case "VideoPayDebtButton":
+			InputManager.clickedButton = null;
 			SoundEffects.playSound(SoundEffects.instance.buttonClick2);
 			// Watching the rewarded video calls setZeroCash on the human's model to clear the
 			// debt.

@@ -28,7 +28,8 @@ public class CardIconScript : MonoBehaviour
     public IEnumerator show()
     {
         transform.localScale = startScale * 8.5f;
-        if (!meshRenderer.enabled)
+        bool wasHidden = !meshRenderer.enabled;
+        if (wasHidden)
         {
             meshRenderer.enabled = true;
             transform.position = new Vector3(transform.position.x, transform.position.y, transform.position.z - 1f);
@@ -38,7 +39,8 @@ public class CardIconScript : MonoBehaviour
             transform.localScale *= 0.94f;
             yield return new WaitForSeconds(0.01f);
         }
-        transform.position = new Vector3(transform.position.x, transform.position.y, transform.position.z + 1f);
+        if (wasHidden)
+            transform.position = new Vector3(transform.position.x, transform.position.y, transform.position.z + 1f);
         transform.localScale = startScale;
     }
 

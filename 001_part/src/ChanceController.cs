@@ -194,10 +194,10 @@ public class ChanceController : MonoBehaviour {
             // Only runs when index is at or past the current deal position; otherwise nothing
             // changes.
             if (index >= currentChanceIndex) {
-                // Adjacent swaps carry the card at the current position to the last slot, and each
-                // later card shifts one place toward the front. Example: length 5, position 2,
-                // [a,b,c,d,e] becomes [a,b,d,e,c].
-                for (int i = currentChanceIndex; i < chances.Length - 1; i++) {
+                // Adjacent swaps carry the taken card to the last slot, and each later card shifts
+                // one place toward the front. Example: length 5, position 2, index 3,
+                // [a,b,c,d,e] becomes [a,b,c,e,d].
+                for (int i = index; i < chances.Length - 1; i++) {
                     Card tmpCard = chances [i];
                     chances [i] = chances [i + 1];
                     chances [i + 1] = tmpCard;
@@ -205,7 +205,7 @@ public class ChanceController : MonoBehaviour {
             }
         } else {
             if (index >= currentChestIndex) {
-                for (int i = currentChestIndex; i < chests.Length - 1; i++) {
+                for (int i = index; i < chests.Length - 1; i++) {
                     Card tmpCard = chests [i];
                     chests [i] = chests [i + 1];
                     chests [i + 1] = tmpCard;

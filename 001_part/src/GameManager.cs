@@ -154,6 +154,7 @@ public class GameManager
     {
         instance.numberOfPlayers = PlayerPrefs.GetInt("numberOfPlayers", instance.numberOfPlayers);
         instance.rentInJail = PlayerPrefs.GetInt("rentInJail", (instance.rentInJail ? 1 : 0)) > 0 ? true : false;
+        instance.initialCash = PlayerPrefs.GetInt("initialCash", instance.initialCash);
         instance.player1Hardness = PlayerPrefs.GetInt("player1Hardness", 1);
         instance.player2Hardness = PlayerPrefs.GetInt("player2Hardness", 1);
         instance.player3Hardness = PlayerPrefs.GetInt("player3Hardness", 1);

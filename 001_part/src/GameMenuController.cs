@@ -291,7 +291,7 @@ public class GameMenuController : MenuController<GameMenuController>
 
     /// <summary>
     /// Trade buttons for bankrupt players, and for seats 2 and 3 that do not exist in smaller
-    /// games, stay hidden. With two players "TradeButton2" falls to the final else and is shown.
+    /// games, stay hidden.
     /// </summary>
     public void showPlayerActionButtonsOnly()
     {
@@ -307,14 +307,14 @@ public class GameMenuController : MenuController<GameMenuController>
                 if (PawnController.getPlayer(1).getModel().getIsBankrupt() == false)
                     playerActionButtons[i].SetActive(true);
             }
-            else if (GameManager.instance.numberOfPlayers > 2 && playerActionButtons[i].gameObject.name == "TradeButton2")
+            else if (playerActionButtons[i].gameObject.name == "TradeButton2")
             {
-                if (PawnController.getPlayer(2).getModel().getIsBankrupt() == false)
+                if (GameManager.instance.numberOfPlayers > 2 && PawnController.getPlayer(2).getModel().getIsBankrupt() == false)
                     playerActionButtons[i].SetActive(true);
             }
-            else if (GameManager.instance.numberOfPlayers > 3 && playerActionButtons[i].gameObject.name == "TradeButton3")
+            else if (playerActionButtons[i].gameObject.name == "TradeButton3")
             {
-                if (PawnController.getPlayer(3).getModel().getIsBankrupt() == false)
+                if (GameManager.instance.numberOfPlayers > 3 && PawnController.getPlayer(3).getModel().getIsBankrupt() == false)
                     playerActionButtons[i].SetActive(true);
             }
             else
@@ -344,9 +344,8 @@ public class GameMenuController : MenuController<GameMenuController>
     }
 
     /// <summary>
-    /// Any open popup blocks land clicks and the back button's pause toggle. The load screen,
-    /// lobby, info and trade-info popups are not all covered, so a new popup must be added here to
-    /// block input.
+    /// Any open popup blocks land clicks and the back button's pause toggle. The loading page and
+    /// the lobby are not covered, so a new popup must be added here to block input.
     /// </summary>
     public bool isPopupActive()
     {
@@ -377,7 +376,7 @@ public class GameMenuController : MenuController<GameMenuController>
         if (popups.landInfoMenu.activeSelf)
             return true;
 
-        if (popups.landInfoMenu.activeSelf)
+        if (popups.infoMenu.activeSelf)
             return true;
 
         if (popups.buildMenu.activeSelf)

@@ -403,7 +403,7 @@ public static class GameScene
 		startMenu.number4 = label(start, "Number4", "4");
 		startMenu.numberOfPlayers = slider(start, "StartMenu_NumberOfPlayers", 2, 4, 1, 4);
 		label(start, "CashLabel", "STARTING CASH");
-		startMenu.initialCash = slider(start, "StartMenu_InitialCash", 10000, 25000, 5000, PlayerPrefs.GetInt("initialCash", 15000));
+		startMenu.initialCash = slider(start, "StartMenu_InitialCash", 10000, 25000, 5000, 15000);
 		label(start, "RentInJailLabel", "RENT IN JAIL");
 		GameObject checkBox = tappable(start, "StartMenu_RentInJail", string.Empty);
 		startMenu.rentInJail = checkBox.AddComponent<CheckBoxScript>();

@@ -111,8 +111,8 @@ public class LobbyMenuScript : MonoBehaviour {
 		for(int i=0;i<4;i++) {
 			playerGameObjects[i].SetActive(false);
 			players[i].text = string.Empty;
-			// Placeholder numbers run 0 to 3, while occupied seats show 1 to 4.
-			playerNumbers[i].text = i.ToString();
+			// Seats are numbered 1 to 4, empty or occupied.
+			playerNumbers[i].text = (i+1).ToString();
 			pawns[i].material = defaultMaterial;
 		}
 		foreach(System.Collections.Generic.KeyValuePair<int, int> pair in OnlineController.instance.playerPhotonIdToPawnId) {

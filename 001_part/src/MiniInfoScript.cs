@@ -38,7 +38,7 @@ public class MiniInfoScript : MonoBehaviour {
 		}
 		text = TranslatorUtil.translate (text);
 		textMesh.text = text;
-		textMesh.color = color;
+		textMesh.color = new Color (color.r, color.g, color.b, 0.0f);
 		showTime = time;
 		InvokeRepeating ("increaseAlpha", 0, stepDeltaTime);
 	}

@@ -124,7 +124,7 @@ public class MoneyInputScript : MonoBehaviour {
 	/// </summary>
 	public int getInputMoney(){
 		try{
-			return Mathf.RoundToInt(float.Parse(inputField.text) * 1000);
+			return Mathf.RoundToInt(float.Parse(inputField.text, System.Globalization.CultureInfo.InvariantCulture) * 1000);
 		}catch(System.Exception){
 			return 0;
 		}

@@ -222,7 +222,7 @@ public class BusinessConsultant
 		
 		foreach(LandScript land in LandsController.getCompanies())
 		{
-			if(land.ownerId != -1 && land.ownerId != playerId)	
+			if(madeOffersCount == 0 && land.ownerId != -1 && land.ownerId != playerId)	
 			{
 				TradeOffer tradeOffer = new TradeOffer(land.ownerId, playerId);
 				tradeOffer.setCash(playerId, behaviour.estimateOpponentsLand(land.id, land.ownerId));
@@ -279,7 +279,7 @@ public class BusinessConsultant
 		
 		foreach(LandScript land in LandsController.getTransports())
 		{
-			if(land.ownerId != -1 && land.ownerId != playerId)	
+			if(madeOffersCount == 0 && land.ownerId != -1 && land.ownerId != playerId)	
 			{
 				TradeOffer tradeOffer = new TradeOffer(land.ownerId, playerId);
 				tradeOffer.setCash(playerId, behaviour.estimateOpponentsLand(land.id, land.ownerId));

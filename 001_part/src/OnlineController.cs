@@ -51,7 +51,8 @@ public class OnlineController : Photon.PunBehaviour
     public int getPawnIdByPhotonId(int photonId)
     {
         int result = -1;
-        playerPhotonIdToPawnId.TryGetValue(photonId, out result);
+        if (!playerPhotonIdToPawnId.TryGetValue(photonId, out result))
+            result = -1;
         return result;
     }
 
@@ -501,6 +502,7 @@ public class OnlineController : Photon.PunBehaviour
                 MenuController<GameMenuController>.instance.miniInfo.showInfo(card.text + "\n" + card.text2, Color.black, 3.3f);
                 return;
             }
+            i++;
         }
 
         i = 0;
@@ -513,6 +515,7 @@ public class OnlineController : Photon.PunBehaviour
                 MenuController<GameMenuController>.instance.miniInfo.showInfo(card.text + "\n" + card.text2, Color.black, 3.3f);
                 return;
             }
+            i++;
         }
     }
 

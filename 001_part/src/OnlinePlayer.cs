@@ -92,7 +92,7 @@ public class OnlinePlayer : RobotPlayer
         {
             // This is the exact opposite of the repeat-roll test, so turnFinished is sent only
             // when the turn really passes on, before the robot logic moves to the next player.
-            if (Registry.getInt("isDouble") <= 0 || doublesCount >= 3 || getIsInJail())
+            if (Registry.getInt("isDouble") <= 0 || doublesCount >= 3)
             {
                 OnlineController.photonViewInstance.RPC("turnFinished", PhotonTargets.Others, this.id);
             }

@@ -13,17 +13,19 @@ public class PlayerUIMessageScript : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Each call adds another pending hide, so an earlier timer can hide a newer message early.
+	/// Each call replaces the pending hide, so the newest message shows for its full time.
 	/// </summary>
 	public void show(string message){
 		gameObject.SetActive (true);
 		textMesh.text = message;
+		CancelInvoke ("hide");
 		Invoke ("hide", 2);
 	}
 
 	public void show(string message, float showingTime){
 		gameObject.SetActive (true);
 		textMesh.text = message;
+		CancelInvoke ("hide");
 		Invoke ("hide", showingTime);
 	}
 
@@ -31,6 +33,7 @@ public class PlayerUIMessageScript : MonoBehaviour {
 		gameObject.SetActive (true);
 		textMesh.text = message;
 		textMesh.color = color;
+		CancelInvoke ("hide");
 		Invoke ("hide", 2);
 	}
 

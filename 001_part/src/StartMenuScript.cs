@@ -51,6 +51,7 @@ public class StartMenuScript : MonoBehaviour {
 		GameManager.instance.setupSavedSettings ();
 		
 		numberOfPlayers.defaultValue = GameManager.instance.numberOfPlayers;
+		initialCash.defaultValue = GameManager.instance.initialCash;
 		rentInJail.defaultValue = GameManager.instance.rentInJail;
 		
 		numberOfPlayers.setup ();

@@ -52,7 +52,7 @@ public class TimerScript : MonoBehaviour {
 				if(textMesh.color == timerDefaultColor){
 					SoundEffects.playSound (SoundEffects.instance.showPawnInOrder);
 					textMesh.color = Color.red;
-					lastSecondValue = 9;
+					lastSecondValue = Mathf.FloorToInt(remainingTime);
 				}else if(lastSecondValue != Mathf.FloorToInt(remainingTime)){
 					SoundEffects.playSound (SoundEffects.instance.showPawnInOrder);
 					lastSecondValue = Mathf.FloorToInt(remainingTime);

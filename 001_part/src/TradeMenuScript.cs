@@ -141,8 +141,7 @@ public class TradeMenuScript : MonoBehaviour {
 	}
 
 	void Update () {
-		// Card clicks are not cleared here, so clickedButton stays set; the switch below matches
-		// none of its cases.
+		// A card click is cleared once handled; the switch below matches none of its cases.
 		if (InputManager.clickedButton != null && InputManager.clickedButton.Length > 12) {
 			if (InputManager.clickedButton.Substring (0, 12) == "TradeMenu_L_" ||
 			    InputManager.clickedButton.Substring (0, 12) == "TradeMenu_R_") {
@@ -155,6 +154,7 @@ public class TradeMenuScript : MonoBehaviour {
 				if (int.TryParse (InputManager.clickedButton.Substring (12), out num)) {
 					cardClickEvent (num, isLeft);
 				}
+				InputManager.clickedButton = null;
 			}
 		}
 
