@@ -107,6 +107,7 @@ public class PropertyTests
 			Play.click("TradeMenu_NegativeReultOKButton");
 
 			// The keypad's dot is the decimal point whatever the phone's number format.
+			System.Globalization.CultureInfo culture = System.Globalization.CultureInfo.CurrentCulture;
 			System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
 			Play.click("TradeMenu_ChangeGiveButton");
 			for (int i = 0; i < 4; i++)
@@ -115,7 +116,7 @@ public class PropertyTests
 			Play.click("MoneyInput_DotButton");
 			Play.click("MoneyInput_5Button");
 			Play.click("TradeMenu_MoneyInputOKButton");
-			System.Globalization.CultureInfo.CurrentCulture = System.Globalization.CultureInfo.InvariantCulture;
+			System.Globalization.CultureInfo.CurrentCulture = culture;
 			Assert.Contains("UI/TradeMenu/GiveCash: 9.50M", Play.screen());
 			Play.click("TradeMenu_SubmitButton");
 			Assert.False(Play.isShown("TradeMenu"));
