@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// The dice board demo of 002_part.
+// The dice board demo (BGController, BGPlayer, SideDetector, SoundFX).
 public class DiceDemoTests
 {
 	[Fact]
