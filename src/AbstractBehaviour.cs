@@ -70,8 +70,8 @@ public abstract class AbstractBehaviour
         }
         else if (land.type == LandScript.LandType.Company)
         {
-            int remaining = model.getOwnedCompaniesCount();
-            if (remaining > 0)
+            int ownedCount = model.getOwnedCompaniesCount();
+            if (ownedCount > 0)
             {
                 price = price * 2.5f;
             }
@@ -82,12 +82,12 @@ public abstract class AbstractBehaviour
         }
         else if (land.type == LandScript.LandType.Transport)
         {
-            int remaining = model.getOwnedTransportsCount();
-            if (remaining > 0)
+            int ownedCount = model.getOwnedTransportsCount();
+            if (ownedCount > 0)
             {
                 // The value grows with the number of stations already owned: price 200 with 2
                 // owned gives 200 × 1.8 × 2 = 720.
-                price = price * 1.8f * remaining;
+                price = price * 1.8f * ownedCount;
             }
             else
             {
@@ -180,9 +180,9 @@ public abstract class AbstractBehaviour
         }
         else if (land.type == LandScript.LandType.Company)
         {
-            int ownedRemaining = PawnController.getPlayer(consultant.playerModel.getId()).getModel().getOwnedCompaniesCount();
+            int ownedCount = PawnController.getPlayer(consultant.playerModel.getId()).getModel().getOwnedCompaniesCount();
 
-            if (ownedRemaining > 0)
+            if (ownedCount > 0)
             {
                 price *= 2.3f;
             }
@@ -200,11 +200,11 @@ public abstract class AbstractBehaviour
         }
         else if (land.type == LandScript.LandType.Transport)
         {
-            int ownedRemaining = PawnController.getPlayer(consultant.playerModel.getId()).getModel().getOwnedTransportsCount();
+            int ownedCount = PawnController.getPlayer(consultant.playerModel.getId()).getModel().getOwnedTransportsCount();
 
-            if (ownedRemaining > 0)
+            if (ownedCount > 0)
             {
-                price = price * 1.5f * ownedRemaining;
+                price = price * 1.5f * ownedCount;
             }
             else
             {

@@ -352,18 +352,18 @@ public class AuctionMenuScript : MonoBehaviour
     private int getWinnerId()
     {
         int winnerId = -1;
-        int playerWaitCount = 0;
+        int outPlayerCount = 0;
         for (int i = 0; i < GameManager.instance.numberOfPlayers; i++)
         {
             if (maxBids[i] > 0)
                 winnerId = i;
             else if (maxBids[i] == -1)
-                playerWaitCount++;
+                outPlayerCount++;
         }
 
-        if (playerWaitCount == GameManager.instance.numberOfPlayers - 1)
+        if (outPlayerCount == GameManager.instance.numberOfPlayers - 1)
             return winnerId;
-        else if (playerWaitCount == GameManager.instance.numberOfPlayers)
+        else if (outPlayerCount == GameManager.instance.numberOfPlayers)
             return PawnController.getCurrentPlayerIndex();
         else
             return -1;

@@ -118,12 +118,12 @@ public class BusinessConsultant
 			senderId = offer.getAId();
 		}
 		
-		// cashOfOne and cashOfReceiver add up list prices but are not used in the decision; only
+		// ownListValue and cashOfReceiver add up list prices but are not used in the decision; only
 		// cashOfOwn and cashReceivers are compared.
 		int cashOfReceiver = offer.getCash(senderId);
-		int cashOfOne = offer.getCash(playerId);
+		int ownListValue = offer.getCash(playerId);
 		int cashReceivers = cashOfReceiver;
-		int cashOfOwn = cashOfOne;
+		int cashOfOwn = ownListValue;
 		int[] cards = offer.getCardIdsArray(playerId);
 		
 		//count values
@@ -132,7 +132,7 @@ public class BusinessConsultant
 			// The behaviour's estimate of our own land is scaled by a per-opponent factor, so the
 			// same card can be valued differently depending on who asks for it.
 			cashOfOwn += Mathf.RoundToInt(behaviour.estimateOwnLand(id)*behaviour.getOwnEstimationParam(senderId));
-			cashOfOne += LandsController.getLand(id).price;
+			ownListValue += LandsController.getLand(id).price;
 		}
 		cards = offer.getCardIdsArray(senderId);
 		foreach(int id in cards)
@@ -172,9 +172,9 @@ public class BusinessConsultant
                     continue;
                 if(land.Value.ownerId != PawnController.humanId)
 				{
-					TradeOffer.Answer a = PawnController.instance.pawns[land.Value.ownerId].getModel().reviewOffer(tradeOffer);
+					TradeOffer.Answer answer = PawnController.instance.pawns[land.Value.ownerId].getModel().reviewOffer(tradeOffer);
 					
-					if(a == TradeOffer.Answer.YES)
+					if(answer == TradeOffer.Answer.YES)
 					{
 						tradeAgreementsCount++;
 						tradeOffer.showInfoMenu();
@@ -231,10 +231,10 @@ public class BusinessConsultant
                     continue;
                 if(land.ownerId != PawnController.humanId)
 				{
-					TradeOffer.Answer a = 
+					TradeOffer.Answer answer = 
 						PawnController.instance.pawns[land.ownerId].getModel().reviewOffer(tradeOffer);
 					
-					if(a == TradeOffer.Answer.YES)
+					if(answer == TradeOffer.Answer.YES)
 					{
 						tradeAgreementsCount++;
 						madeOffersCount+=1;
@@ -290,10 +290,10 @@ public class BusinessConsultant
 				{
 					if(land.ownerId != PawnController.humanId)
 					{
-						TradeOffer.Answer a = 
+						TradeOffer.Answer answer = 
 							PawnController.instance.pawns[land.ownerId].getModel().reviewOffer(tradeOffer);
 						
-						if(a == TradeOffer.Answer.YES)
+						if(answer == TradeOffer.Answer.YES)
 						{
 							tradeAgreementsCount++;
 							madeOffersCount+=1;

@@ -113,34 +113,34 @@ public class GameManager
 
             // Each step swaps slot index with a random slot from index up to the end. This is a
             // Fisher–Yates shuffle, so every seat order is equally likely.
-            int index2 = Random.Range(index, GameManager.instance.numberOfPlayers);
+            int swapIndex = Random.Range(index, GameManager.instance.numberOfPlayers);
             
             if(index == PawnController.humanId)
             {
-                PawnController.humanId = index2;
+                PawnController.humanId = swapIndex;
             }
-            else if(index2 == PawnController.humanId)
+            else if(swapIndex == PawnController.humanId)
             {
                 PawnController.humanId = index;
             }
 			
             GameStateSaver.instance.setHumanColorIndex(getHumanColorIndex());
 			// Each swap is saved so that a loaded game can replay the same seat order.
-			GameStateSaver.instance.setPlayerShuffleIndex(index, index2);
+			GameStateSaver.instance.setPlayerShuffleIndex(index, swapIndex);
 
             // Pawns, colours, materials and owner marks must all be swapped together, or a seat
             // would show another seat's colour.
-            PawnController.instance.pawns[index] = PawnController.instance.pawns[index2];
-            PawnController.instance.pawns[index2] = pawn;
+            PawnController.instance.pawns[index] = PawnController.instance.pawns[swapIndex];
+            PawnController.instance.pawns[swapIndex] = pawn;
 
-            PawnController.instance.colors[index] = PawnController.instance.colors[index2];
-            PawnController.instance.colors[index2] = color;
+            PawnController.instance.colors[index] = PawnController.instance.colors[swapIndex];
+            PawnController.instance.colors[swapIndex] = color;
             
-            PawnController.instance.materials[index] = PawnController.instance.materials[index2];
-            PawnController.instance.materials[index2] = material;
+            PawnController.instance.materials[index] = PawnController.instance.materials[swapIndex];
+            PawnController.instance.materials[swapIndex] = material;
 
-            LandsController.instance.ownerMarks[index] = LandsController.instance.ownerMarks[index2];
-            LandsController.instance.ownerMarks[index2] = ownerMark;
+            LandsController.instance.ownerMarks[index] = LandsController.instance.ownerMarks[swapIndex];
+            LandsController.instance.ownerMarks[swapIndex] = ownerMark;
         }
         
         Debug.Log("PawnController.humanId: " + PawnController.humanId);

@@ -128,18 +128,18 @@ public class GameStateSaver {
 
         Debug.Log("color index select loaded: " + getHumanColorIndex());
 
-        int ch = getHumanColorIndex ();
+        int colorSelectedIndex = getHumanColorIndex ();
         // A colour index past the player count moves that pawn, colour, material and mark into
         // slot 0 and makes the human player 0.
-        if (ch >= GameManager.instance.numberOfPlayers) {
-            PawnController.instance.pawns[0] = PawnController.instance.pawns[ch];
-            PawnController.instance.colors[0] = PawnController.instance.colors[ch];
-            PawnController.instance.materials[0] = PawnController.instance.materials[ch];
-            LandsController.instance.ownerMarks[0] = LandsController.instance.ownerMarks[ch];
+        if (colorSelectedIndex >= GameManager.instance.numberOfPlayers) {
+            PawnController.instance.pawns[0] = PawnController.instance.pawns[colorSelectedIndex];
+            PawnController.instance.colors[0] = PawnController.instance.colors[colorSelectedIndex];
+            PawnController.instance.materials[0] = PawnController.instance.materials[colorSelectedIndex];
+            LandsController.instance.ownerMarks[0] = LandsController.instance.ownerMarks[colorSelectedIndex];
 
             PawnController.humanId = 0;
         } else {
-            PawnController.humanId = ch;
+            PawnController.humanId = colorSelectedIndex;
         }
 
         // loading raplcing from memory
@@ -152,26 +152,26 @@ public class GameStateSaver {
             GameObject tempMark = LandsController.instance.ownerMarks[i];
 
             // A missing shuffle key keeps the slot where it is.
-            int cel = instance.getPlayerShuffleIndex(i);
+            int swapIndex = instance.getPlayerShuffleIndex(i);
 
             // Keeps humanId pointing at the human pawn as the two slots are swapped.
             if (i == PawnController.humanId) {
-                PawnController.humanId = cel;
-            } else if (cel == PawnController.humanId) {
+                PawnController.humanId = swapIndex;
+            } else if (swapIndex == PawnController.humanId) {
                 PawnController.humanId = i;                
             }
             // replacing
-            PawnController.instance.pawns[i] = PawnController.instance.pawns[cel];
-            PawnController.instance.pawns[cel] = tempPawn;
+            PawnController.instance.pawns[i] = PawnController.instance.pawns[swapIndex];
+            PawnController.instance.pawns[swapIndex] = tempPawn;
 
-            PawnController.instance.colors[i] = PawnController.instance.colors[cel];
-            PawnController.instance.colors[cel] = tempColor;
+            PawnController.instance.colors[i] = PawnController.instance.colors[swapIndex];
+            PawnController.instance.colors[swapIndex] = tempColor;
 
-            PawnController.instance.materials[i] = PawnController.instance.materials[cel];
-            PawnController.instance.materials[cel] = tempMaterial;
+            PawnController.instance.materials[i] = PawnController.instance.materials[swapIndex];
+            PawnController.instance.materials[swapIndex] = tempMaterial;
 
-            LandsController.instance.ownerMarks[i] = LandsController.instance.ownerMarks[cel];
-            LandsController.instance.ownerMarks[cel] = tempMark;            
+            LandsController.instance.ownerMarks[i] = LandsController.instance.ownerMarks[swapIndex];
+            LandsController.instance.ownerMarks[swapIndex] = tempMark;            
         }
     }
 

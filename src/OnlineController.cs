@@ -15,7 +15,7 @@ public class OnlineController : Photon.PunBehaviour
         }
     }
 
-    private string connectSettings = "0.1";
+    private string gameVersion = "0.1";
 
     private static PhotonView _photonView;
 
@@ -71,7 +71,7 @@ public class OnlineController : Photon.PunBehaviour
     public void connect()
     {
         lobbyMenu.showInfo("Connecting, please wait...");
-        PhotonNetwork.ConnectUsingSettings(connectSettings);
+        PhotonNetwork.ConnectUsingSettings(gameVersion);
     }
 
     public void disconnect()

@@ -198,10 +198,10 @@ public class RobotPlayer : AbstractPlayer
 
         // The int overload of Random.Range excludes its maximum, and returns the minimum when both
         // are equal.
-        int bet_ = UnityEngine.Random.Range(minRandomValue, maxRandomValue);
+        int bid = UnityEngine.Random.Range(minRandomValue, maxRandomValue);
 
         AuctionMenuScript auctionMenu = MenuController<GameMenuController>.instance.popups.auctionMenu.GetComponent<AuctionMenuScript>();
-        auctionMenu.StartCoroutine(auctionMenu.bidCallbackFromPlayer(this.id, bet_, 0.8f));
+        auctionMenu.StartCoroutine(auctionMenu.bidCallbackFromPlayer(this.id, bid, 0.8f));
     }
 
     public override void declareBankrupt()

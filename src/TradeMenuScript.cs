@@ -82,60 +82,60 @@ public class TradeMenuScript : MonoBehaviour {
 		// opening.
 		Transform[] listLeft = leftPanel.GetComponentsInChildren<Transform> (true);
 		foreach (Transform child in listLeft) {	
-			GameObject obj = child.gameObject;
-			string s = obj.name;
+			GameObject childObject = child.gameObject;
+			string childName = childObject.name;
 			// The 12 characters are the prefix length; e.g. "TradeMenu_L_7" yields card id 7.
-			if (s.Length > 12 && s.Substring (0, 12) == "TradeMenu_L_") {
+			if (childName.Length > 12 && childName.Substring (0, 12) == "TradeMenu_L_") {
 				int cardId;
-				if (int.TryParse (s.Substring (12), out cardId)) {
+				if (int.TryParse (childName.Substring (12), out cardId)) {
 					if (LandsController.getLand (cardId).ownerId == PawnController.humanId) {
-						obj.SetActive (true);
+						childObject.SetActive (true);
 						if (offer.getCards (PawnController.humanId).ContainsKey (cardId)) {
-							addMark (true, obj.transform);
+							addMark (true, childObject.transform);
 						}
 
 						if (LandsController.getLand (cardId).isMortgaged) {
-							addMortgagedMark (obj.transform);
+							addMortgagedMark (childObject.transform);
 						}
 						if (LandsController.getLand (cardId).houseCount > 0) {
-							addHousedMark (obj.transform);
+							addHousedMark (childObject.transform);
 						}
 					} else {
-						obj.SetActive (false);
+						childObject.SetActive (false);
 					}
 				} else {
-					Destroy (obj);
+					Destroy (childObject);
 				}
 			} else if (child != leftPanel.transform) {
-				Destroy (obj);
+				Destroy (childObject);
 			}
 		}
 		Transform[] listRight = rightPanel.GetComponentsInChildren<Transform> (true);
 		foreach (Transform child in listRight) {	
-			GameObject obj = child.gameObject;
-			string s = obj.name;
-			if (s.Length > 12 && s.Substring (0, 12) == "TradeMenu_R_") {
+			GameObject childObject = child.gameObject;
+			string childName = childObject.name;
+			if (childName.Length > 12 && childName.Substring (0, 12) == "TradeMenu_R_") {
 				int cardId;
-				if (int.TryParse (s.Substring (12), out cardId)) {
+				if (int.TryParse (childName.Substring (12), out cardId)) {
 					if (LandsController.getLand (cardId).ownerId == opponentId) {
-						obj.SetActive (true);
+						childObject.SetActive (true);
 						if (offer.getCards (opponentId).ContainsKey (cardId)) {
-							addMark (false, obj.transform);
+							addMark (false, childObject.transform);
 						}
 						if (LandsController.getLand (cardId).isMortgaged) {
-							addMortgagedMark (obj.transform);
+							addMortgagedMark (childObject.transform);
 						}
 						if (LandsController.getLand (cardId).houseCount > 0) {
-							addHousedMark (obj.transform);
+							addHousedMark (childObject.transform);
 						}
 					} else {
-						obj.SetActive (false);
+						childObject.SetActive (false);
 					}
 				} else {
-					Destroy (obj);
+					Destroy (childObject);
 				}
 			} else if (child != rightPanel.transform) {
-				Destroy (obj);
+				Destroy (childObject);
 			}
 		}
 	}
@@ -146,13 +146,13 @@ public class TradeMenuScript : MonoBehaviour {
 			if (InputManager.clickedButton.Substring (0, 12) == "TradeMenu_L_" ||
 			    InputManager.clickedButton.Substring (0, 12) == "TradeMenu_R_") {
 				SoundEffects.playSound (SoundEffects.instance.buttonClick);
-				int num;
+				int cardId;
 				bool isLeft = true;
 				if (InputManager.clickedButton.Substring (0, 12) == "TradeMenu_R_") {
 					isLeft = false;
 				}
-				if (int.TryParse (InputManager.clickedButton.Substring (12), out num)) {
-					cardClickEvent (num, isLeft);
+				if (int.TryParse (InputManager.clickedButton.Substring (12), out cardId)) {
+					cardClickEvent (cardId, isLeft);
 				}
 				InputManager.clickedButton = null;
 			}

@@ -46,20 +46,20 @@ public class UserModel
     public int applyGameFinishPoints(int position)
 	{
 		int points = 0;		
-		int greatGame = 0;
+		int returnedStartPoints = 0;
 		if(GameManager.instance.isOnline)
 		{
 			points = GameSettings.onlinePoints[GameManager.instance.numberOfPlayers][position];
-			greatGame = 7;
+			returnedStartPoints = 7;
 			NativeController.trackEvent("online position "+position);
 		}else
 		{
 			points = GameSettings.soloPoints[GameManager.instance.numberOfPlayers][position];
-			greatGame = 0;
+			returnedStartPoints = 0;
 			NativeController.trackEvent("solo position "+position);
 		}
 		
-		instance.points += points + greatGame;
+		instance.points += points + returnedStartPoints;
 		if(instance.points < 0)
 		{
 			instance.points = 0;
