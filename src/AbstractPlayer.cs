@@ -467,10 +467,9 @@ public abstract class AbstractPlayer
         LandScript land = LandsController.instance.landObjects[landId];
         if (changeValue<0)
         {
-            // Selling houses refunds half the house price. housePrice / 2 is integer division
-            // already, so RoundToInt does nothing; 150 gives 75. With changeValue -2, cash rises
-            // by 150.
-            addCash(0 - Mathf.RoundToInt(land.housePrice / 2) * changeValue);
+            // Selling houses refunds half the house price. housePrice / 2 is integer division, so
+            // 150 gives 75. With changeValue -2, cash rises by 150.
+            addCash(0 - land.housePrice / 2 * changeValue);
             addOwnedValue(land.housePrice * changeValue);
         }
         else if (changeValue>0)
@@ -493,7 +492,7 @@ public abstract class AbstractPlayer
         int price = 0;
         if (changeValue < 0)
         {
-            price -= Mathf.RoundToInt(land.housePrice / 2) * changeValue;
+            price -= land.housePrice / 2 * changeValue;
         }
         else if (changeValue > 0)
         {
@@ -523,7 +522,7 @@ public abstract class AbstractPlayer
         LandScript land = LandsController.instance.landObjects[landId];
         // Lifting a mortgage costs the mortgage value plus 10%, with integer division first: 550
         // gives 550 + 55 = 605.
-        int price = land.getMortgageValue() + Mathf.RoundToInt((land.getMortgageValue() / 10));
+        int price = land.getMortgageValue() + land.getMortgageValue() / 10;
 
         // Does nothing when the player cannot pay, and no RPC is sent.
         if (price > getCash()) return;

@@ -187,7 +187,7 @@ public class BusinessConsultant
 					// the price raised by 30%: an estimate of 200 becomes 260.
 					if(TradeWatcher.getInstance().isDeclined(tradeOffer))
 					{
-						int cashToAdd = Mathf.RoundToInt((float)behaviour.estimateOpponentsLand(land.Value.id, land.Value.ownerId)*1.3f);
+						int cashToAdd = Mathf.RoundToInt(behaviour.estimateOpponentsLand(land.Value.id, land.Value.ownerId)*1.3f);
 						if(isNeededSameOfferAgain() && playerModel.getCash() > cashToAdd)
 						{
 							tradeAgreementsCount++;
@@ -245,7 +245,7 @@ public class BusinessConsultant
 				{
 					if(TradeWatcher.getInstance().isDeclined(tradeOffer))
 					{
-						int cashToAdd = Mathf.RoundToInt((float)behaviour.estimateOpponentsLand(land.id, land.ownerId)*1.3f);
+						int cashToAdd = Mathf.RoundToInt(behaviour.estimateOpponentsLand(land.id, land.ownerId)*1.3f);
 						if(isNeededSameOfferAgain() && playerModel.getCash() > cashToAdd)
 						{
 							tradeAgreementsCount++;
@@ -304,7 +304,7 @@ public class BusinessConsultant
 					{
 						if(TradeWatcher.getInstance().isDeclined(tradeOffer))
 						{
-							int cashToAdd = Mathf.RoundToInt((float)behaviour.estimateOpponentsLand(land.id, land.ownerId)*1.3f);
+							int cashToAdd = Mathf.RoundToInt(behaviour.estimateOpponentsLand(land.id, land.ownerId)*1.3f);
 							if(isNeededSameOfferAgain() && playerModel.getCash() > cashToAdd)
 							{
 								tradeAgreementsCount++;
@@ -359,7 +359,7 @@ public class BusinessConsultant
 		if(playerModel.getCash() > Mathf.RoundToInt(estimate/2f))
 			return NumberFormatter.roundMoney(Random.Range(Mathf.RoundToInt(estimate/3f), Mathf.RoundToInt(estimate/2f)));
 		if(playerModel.getCash() > 40)
-			return NumberFormatter.roundMoney(Random.Range(Mathf.RoundToInt((float)playerModel.getCash()/1.3f), Mathf.RoundToInt(playerModel.getCash())));
+			return NumberFormatter.roundMoney(Random.Range(Mathf.RoundToInt(playerModel.getCash()/1.3f), playerModel.getCash()));
 		return NumberFormatter.roundMoney(Random.Range(10, 30));
 	}
 	

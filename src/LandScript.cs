@@ -287,8 +287,8 @@ public class LandScript : MonoBehaviour
     }
 
     public int getUnmortgagePrice() {
-        // The tenth is taken in integer division before rounding, so 77 gives 77 + 7 = 84.
-        return getMortgageValue() + Mathf.RoundToInt(getMortgageValue() / 10);
+        // The tenth is taken in integer division, so 77 gives 77 + 7 = 84.
+        return getMortgageValue() + getMortgageValue() / 10;
     }
 
     public  void deleteMortgageBlock() {
