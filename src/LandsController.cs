@@ -109,17 +109,15 @@ public class LandsController : MonoBehaviour
 
 	public static LandScript[] getTransports()
 	{
-		LandScript[] lands = new LandScript[]{getLand(5),
+		return new LandScript[]{getLand(5),
 			getLand(15),getLand(25),
 			getLand(35)};
-		return lands;
 	}
 
 	public static LandScript[] getCompanies()
 	{
-		LandScript[] lands = new LandScript[]{getLand(12),
+		return new LandScript[]{getLand(12),
 			getLand(29)};
-		return lands;
 	}
 
 	public static int countOwnedLands(LandScript[] lands)

@@ -71,7 +71,7 @@ public class PawnScript : MonoBehaviour
             setRepeatCount(40 - currentPosition + position);
         }
         // move to position
-        for (int movesNumber = repeatCount, i = 0; i < movesNumber; i++)
+        for (int i = 0; i < repeatCount; i++)
         {
             // Each side of the board is 10 squares and moves along one axis; six substeps of 1/6
             // add up to one unit per square.

@@ -184,9 +184,7 @@ public class RobotPlayer : AbstractPlayer
 
     public override void doAuctionBid(int currentMaxBidValue)
     {
-        BusinessConsultant consultant = businessConsultant;
-
-        int maxBid = consultant.getAuctionMaxBid();
+        int maxBid = businessConsultant.getAuctionMaxBid();
         int minIncreaseValue = 100;
         int randomBaseValue = 1000;
 
