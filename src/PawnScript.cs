@@ -406,8 +406,8 @@ public class PawnScript : MonoBehaviour
             model.addCash(bonusSum);
             GameMenuController.showMiniInfo(TranslatorUtil.translate("LANDED Go, bonus") + ": " + StringFormatter.formatMoney(bonusSum));
         } else {
-            model.addCash(2000);
-            GameMenuController.showMiniInfo(TranslatorUtil.translate("PASSED Go, bonus") + ": " + StringFormatter.formatMoney(2000));
+            model.addCash(GameManager.bonusOnPassingStart);
+            GameMenuController.showMiniInfo(TranslatorUtil.translate("PASSED Go, bonus") + ": " + StringFormatter.formatMoney(GameManager.bonusOnPassingStart));
         }
     }
 
